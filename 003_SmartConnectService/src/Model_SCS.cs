@@ -18,7 +18,7 @@ namespace SmartConnectService
         static Model_SCS()
         {
             string common = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
-            connStringPath =common+ @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            connStringPath =common+ @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
         }
         /// <summary>
         /// Passing false leaves the connection owned by EF's caller side; the context does not

@@ -1,4 +1,3 @@
-using LC_Library;
 using log4net;
 using MailKit.Net.Imap;
 using MimeKit;
@@ -21,7 +20,7 @@ namespace SmartConnectService
         public string メッセージ定義_LINE用(long no, string json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -69,7 +68,7 @@ namespace SmartConnectService
         public string メッセージ定義_トースト用(long no, string json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -117,7 +116,7 @@ namespace SmartConnectService
         public string メールアカウント(long no, string json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -165,7 +164,7 @@ namespace SmartConnectService
         public string オンラインアクティベーション(long no, string json, string del_json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -251,7 +250,7 @@ namespace SmartConnectService
         public string データバックアップ(long no, string json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -299,7 +298,7 @@ namespace SmartConnectService
         public string ユーザー管理(long no, string json, string del_json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {
@@ -370,7 +369,7 @@ namespace SmartConnectService
         public string CSVデータ出力(long no, string json)
         {
             string 共有フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            string DBファイル = 共有フォルダ + @"\AGRIMO.JP\光CTIスマートコネクトサービス\cti_scs.db";
+            string DBファイル = 共有フォルダ + @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
             string 接続文字列 = "DATA Source=" + DBファイル;
             try
             {

@@ -9,7 +9,6 @@ using System.ServiceModel;
 using System.Net.Mail;
 using System.Collections.ObjectModel;
 using System.Data.SqlClient;
-using LC_Library;
 
 namespace SmartConnectService
 {

@@ -9,13 +9,11 @@ using log4net.Config;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
 using MailKit.Net.Smtp;
-using LC_Library.Net.MASC.MimeKit;
 using MimeKit;
 using System.Data.Entity;
 using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using System.Timers;
-using Verifide.ServiceModel.Utility;
 
 namespace SmartConnectService
 {

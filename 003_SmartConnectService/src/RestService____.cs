@@ -21,7 +21,6 @@ using System.Net.Security;
 
 namespace SmartConnectService
 {
-    [MyBehavior]
     public partial class RestService : IRestService
     {
         /// <summary>

@@ -21,7 +21,7 @@ namespace SmartConnectService
             // The services are fetched from the EF6 factory but registered under the plain
             // "System.Data.SQLite" name, so EF finds them for connections made through
             // SQLiteFactory.
-            SetProviderServices(providerInvariantName: "System.Data.SQLite", services: ((System.Data.Entity.Core.Common.DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(System.Data.Entity.Core.Common.DbProviderServices))));
+            SetProviderServices(providerInvariantName: "System.Data.SQLite", provider: ((System.Data.Entity.Core.Common.DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(System.Data.Entity.Core.Common.DbProviderServices))));
         }
     }
 }

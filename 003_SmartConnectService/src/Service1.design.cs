@@ -17,8 +17,6 @@ namespace SmartConnectService
     using System.Text;
     using System.Windows.Forms.VisualStyles;
 
-    using static StaticResource;
-    using static StaticUty;
 
     public partial class RestService : IRestService
     {

@@ -1,0 +1,88 @@
+/*
+ * The Windows service CTI_SmartConnectService: on start it sets up logging, the data folder and
+ * the database, then opens the WCF endpoints; on stop it closes them.
+ */
+using System;
+using System.Data.Entity.Migrations;
+using System.IO;
+using System.Reflection;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.ServiceProcess;
+using log4net;
+using log4net.Config;
+
+namespace SmartConnectService
+{
+    public class Service : ServiceBase
+    {
+        public const string BaseAddress = "http://localhost:55963/CTI_SmartConnectService/";
+
+        static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        ServiceHost restHost;
+
+        public Service()
+        {
+            ServiceName = "CTI_SmartConnectService";
+        }
+
+        /// <summary>共有データフォルダ (ProgramData) の下のサービスのデータフォルダ</summary>
+        public static string DataFolder
+        {
+            get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\EVNENIA.JP\光CTIスマートコネクトサービス"; }
+        }
+
+        protected override void OnStart(string[] args)
+        {
+            XmlConfigurator.ConfigureAndWatch(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
+            logger.Info("サービス開始");
+
+            try
+            {
+                Directory.CreateDirectory(DataFolder);
+                // DBをモデルの最新に合わせる
+                new DbMigrator(new Migrations.Configuration()).Update();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex.ToString());
+            }
+
+            try
+            {
+                restHost = new ServiceHost(typeof(RestService), new Uri(BaseAddress));
+                var rest = restHost.AddServiceEndpoint(typeof(IRestService), new WebHttpBinding(), "RestService/");
+                rest.Behaviors.Add(new WebHttpBehavior());
+                // .NET reads the [MyBehavior] attribute off RestService; Mono's ServiceHost doesn't.
+                if (restHost.Description.Behaviors.Find<MyBehavior>() == null)
+                {
+                    restHost.Description.Behaviors.Add(new MyBehavior());
+                }
+                restHost.Open();
+                logger.Info("RestService 開始: " + BaseAddress);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex.ToString());
+            }
+        }
+
+        protected override void OnStop()
+        {
+            try
+            {
+                if (restHost != null && restHost.State == CommunicationState.Opened)
+                {
+                    restHost.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex.ToString());
+                restHost.Abort();
+            }
+            logger.Info("サービス停止");
+        }
+    }
+}
