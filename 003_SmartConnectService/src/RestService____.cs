@@ -605,8 +605,8 @@ namespace SmartConnectService
                 データJSON = "[" + データJSON + "]";
 
                 // Passes 0 as the extraction count and null for both filters; the serialised
-                // データJSON is not among the arguments.
-                string Json = this.着信記録(選択ID, 0, true, 0L, null, null);
+                // データJSON goes in as the rows to update.
+                string Json = this.着信記録(選択ID, 0, true, 0L, null, データJSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }

@@ -25,6 +25,8 @@ namespace SmartConnect.Tests
 
         public RunningService()
         {
+            // Each run starts from an empty database, which the service creates at start.
+            File.Delete(Path.Combine(DataFolder, "cti_scs.db"));
             var start = new ProcessStartInfo("mono-service", "-l:" + lockFile + " -d:" + ServiceDir + " SmartConnectService.exe") { UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             Process.Start(start).WaitForExit();
@@ -42,6 +44,9 @@ namespace SmartConnect.Tests
                 }
             }
         }
+
+        /// <summary>The service's database, for tests that seed rows nothing else writes.</summary>
+        public static SmartConnectService.Model_SCS Database() => new SmartConnectService.Model_SCS(new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(DataFolder, "cti_scs.db")));
 
         public JToken Get(string path) => JToken.Parse(Http.GetStringAsync(Rest + path).Result);
 
