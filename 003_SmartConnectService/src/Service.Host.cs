@@ -43,6 +43,10 @@ namespace SmartConnectService
                 Directory.CreateDirectory(DataFolder);
                 // DBをモデルの最新に合わせる
                 new DbMigrator(new Migrations.Configuration()).Update();
+                using (var db = new Model_SCS())
+                {
+                    RestService.初回起動を記録(db);
+                }
             }
             catch (Exception ex)
             {
@@ -54,18 +58,31 @@ namespace SmartConnectService
                 restHost = new ServiceHost(typeof(RestService), new Uri(BaseAddress));
                 var rest = restHost.AddServiceEndpoint(typeof(IRestService), new WebHttpBinding(), "RestService/");
                 rest.Behaviors.Add(new WebHttpBehavior());
+                restHost.AddServiceEndpoint(typeof(ISCS_Service), SoapBinding(), "SCS_Service/");
                 // .NET reads the [MyBehavior] attribute off RestService; Mono's ServiceHost doesn't.
                 if (restHost.Description.Behaviors.Find<MyBehavior>() == null)
                 {
                     restHost.Description.Behaviors.Add(new MyBehavior());
                 }
                 restHost.Open();
-                logger.Info("RestService 開始: " + BaseAddress);
+                logger.Info("RestService, SCS_Service 開始: " + BaseAddress);
             }
             catch (Exception ex)
             {
                 logger.Error(ex.ToString());
             }
+        }
+
+        /// <summary>SOAP for the desktop client, with sizes that let the database file through.</summary>
+        public static WSHttpBinding SoapBinding()
+        {
+            var binding = new WSHttpBinding(SecurityMode.None)
+            {
+                MaxReceivedMessageSize = int.MaxValue,
+                MaxBufferPoolSize = int.MaxValue,
+            };
+            binding.ReaderQuotas = System.Xml.XmlDictionaryReaderQuotas.Max;
+            return binding;
         }
 
         protected override void OnStop()

@@ -45,8 +45,10 @@ namespace SmartConnect.Tests
             }
         }
 
-        /// <summary>The service's database, for tests that seed rows nothing else writes.</summary>
-        public static SmartConnectService.Model_SCS Database() => new SmartConnectService.Model_SCS(new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(DataFolder, "cti_scs.db")));
+        /// <summary>The service's database, for tests that seed rows nothing else writes. Enlist=False: after a
+        /// WSHttpBinding call Mono leaves an ambient transaction on the calling thread, which would hold the
+        /// database's write lock for good.</summary>
+        public static SmartConnectService.Model_SCS Database() => new SmartConnectService.Model_SCS(new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(DataFolder, "cti_scs.db") + ";Enlist=False"));
 
         public JToken Get(string path) => JToken.Parse(Http.GetStringAsync(Rest + path).Result);
 
