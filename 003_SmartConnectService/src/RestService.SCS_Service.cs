@@ -82,7 +82,7 @@ namespace SmartConnectService
 
         static オンラインアクティベーション 初回起動()
         {
-            using (var db = new Model_SCS(new System.Data.SQLite.SQLiteConnection("DATA Source=" + Service.DataFolder + @"\cti_scs.db")))
+            using (var db = Service.OpenDatabase())
             {
                 return db.オンラインアクティベーション.AsNoTracking().FirstOrDefault(x => x.ID == 1);
             }

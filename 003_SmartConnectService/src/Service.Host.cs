@@ -21,6 +21,8 @@ namespace SmartConnectService
         static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         ServiceHost restHost;
+        ServiceHost duplexHost;
+        System.Timers.Timer 生存確認タイマー;
 
         public Service()
         {
@@ -33,6 +35,16 @@ namespace SmartConnectService
             get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\EVNENIA.JP\光CTIスマートコネクトサービス"; }
         }
 
+        /// <summary>
+        /// データフォルダの cti_scs.db (このコンテキストが接続を閉じる)。The service uses no ambient
+        /// transactions; Enlist=False keeps one that Mono's WCF leaves on a thread from holding the
+        /// database's lock.
+        /// </summary>
+        public static Model_SCS OpenDatabase()
+        {
+            return new Model_SCS(new System.Data.SQLite.SQLiteConnection("DATA Source=" + DataFolder + @"\cti_scs.db;Enlist=False"));
+        }
+
         protected override void OnStart(string[] args)
         {
             XmlConfigurator.ConfigureAndWatch(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
@@ -43,7 +55,7 @@ namespace SmartConnectService
                 Directory.CreateDirectory(DataFolder);
                 // DBをモデルの最新に合わせる
                 new DbMigrator(new Migrations.Configuration()).Update();
-                using (var db = new Model_SCS())
+                using (var db = OpenDatabase())
                 {
                     RestService.初回起動を記録(db);
                 }
@@ -71,6 +83,28 @@ namespace SmartConnectService
             {
                 logger.Error(ex.ToString());
             }
+
+            OpenDuplex();
+        }
+
+        void OpenDuplex()
+        {
+            try
+            {
+                duplexHost = new ServiceHost(typeof(DuplexService), new Uri(BaseAddress + "DuplexService/"));
+                duplexHost.AddServiceEndpoint(typeof(IDuplexService), new WSDualHttpBinding(WSDualHttpSecurityMode.None), "");
+                duplexHost.Open();
+                logger.Info("DuplexService 開始");
+            }
+            catch (Exception ex)
+            {
+                // Mono has no WSDualHttpBinding: Open throws NotImplementedException there.
+                logger.Error("DuplexService を開けません: " + ex.ToString());
+            }
+            // クライアントの KeepAlive と同じ 5 分ごと
+            生存確認タイマー = new System.Timers.Timer(300000);
+            生存確認タイマー.Elapsed += (sender, e) => DuplexService.生存確認();
+            生存確認タイマー.Start();
         }
 
         /// <summary>SOAP for the desktop client, with sizes that let the database file through.</summary>
@@ -87,19 +121,26 @@ namespace SmartConnectService
 
         protected override void OnStop()
         {
+            生存確認タイマー?.Stop();
+            Close(duplexHost);
+            Close(restHost);
+            logger.Info("サービス停止");
+        }
+
+        static void Close(ServiceHost host)
+        {
             try
             {
-                if (restHost != null && restHost.State == CommunicationState.Opened)
+                if (host != null && host.State == CommunicationState.Opened)
                 {
-                    restHost.Close();
+                    host.Close();
                 }
             }
             catch (Exception ex)
             {
                 logger.Error(ex.ToString());
-                restHost.Abort();
+                host.Abort();
             }
-            logger.Info("サービス停止");
         }
     }
 }

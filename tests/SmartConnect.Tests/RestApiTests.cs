@@ -84,11 +84,11 @@ namespace SmartConnect.Tests
         public void ConnectedClientReadsTheRegisteredRows()
         {
             var client = new SmartConnectService.接続中クライアント { セッションID = Guid.NewGuid().ToString(), クライアント名 = "PC-" + Guid.NewGuid().ToString("N"), 接続開始日時 = "2026年01月01日 09時00分00秒" };
-            using (var db = RunningService.Database())
+            RunningService.WithDatabase(db =>
             {
                 db.接続中クライアント.Add(client);
                 db.SaveChanges();
-            }
+            });
             Assert.Contains(service.Get("ConnectedClient"), x => (string)x["クライアント名"] == client.クライアント名);
             Assert.Equal(client.セッションID, (string)service.Get("ConnectedClient/" + client.ID).Single()["セッションID"]);
             AssertFalse((JObject)service.Get("ConnectedClient/abc"));
@@ -101,11 +101,11 @@ namespace SmartConnect.Tests
             var a = new SmartConnectService.着信記録 { 着信日時 = "2026年01月01日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "01" + tag, 顧客ID = 9000 + DateTime.Now.Second };
             var b = new SmartConnectService.着信記録 { 着信日時 = "2026年01月02日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "02" + tag };
             var c = new SmartConnectService.着信記録 { 着信日時 = "2026年01月03日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "03" + tag };
-            using (var db = RunningService.Database())
+            RunningService.WithDatabase(db =>
             {
                 db.着信記録.AddRange(new[] { a, b, c });
                 db.SaveChanges();
-            }
+            });
 
             var all = service.Get("ReceivedCall-Record").Select(x => (long)x["ID"]).ToList();
             Assert.Contains(a.ID, all);

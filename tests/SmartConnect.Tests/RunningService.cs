@@ -45,10 +45,34 @@ namespace SmartConnect.Tests
             }
         }
 
-        /// <summary>The service's database, for tests that seed rows nothing else writes. Enlist=False: after a
-        /// WSHttpBinding call Mono leaves an ambient transaction on the calling thread, which would hold the
-        /// database's write lock for good.</summary>
-        public static SmartConnectService.Model_SCS Database() => new SmartConnectService.Model_SCS(new System.Data.SQLite.SQLiteConnection("Data Source=" + Path.Combine(DataFolder, "cti_scs.db") + ";Enlist=False"));
+        /// <summary>
+        /// Seeds the service's database on a fresh thread: after a WSHttpBinding call Mono leaves a
+        /// completed TransactionScope on the calling thread, which EF's Open then trips over.
+        /// </summary>
+        public static void WithDatabase(Action<SmartConnectService.Model_SCS> work)
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    using (var db = SmartConnectService.Service.OpenDatabase())
+                    {
+                        work(db);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+            });
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+            {
+                throw new AggregateException(failure);
+            }
+        }
 
         public JToken Get(string path) => JToken.Parse(Http.GetStringAsync(Rest + path).Result);
 

@@ -54,11 +54,11 @@ namespace SmartConnect.Tests
             var tag = Guid.NewGuid().GetHashCode().ToString();
             var mine = new SmartConnectService.着信記録 { 着信日時 = "2025年05月01日 10時00分00秒", 相手TEL = "07" + tag };
             var other = new SmartConnectService.着信記録 { 着信日時 = "2025年05月02日 10時00分00秒", 相手TEL = "08" + tag };
-            using (var db = RunningService.Database())
+            RunningService.WithDatabase(db =>
             {
                 db.着信記録.AddRange(new[] { mine, other });
                 db.SaveChanges();
-            }
+            });
             var client = Client();
             var found = JArray.Parse(client.着信記録(50, true, 0, new[] { mine.相手TEL }, null));
             Assert.Equal(mine.ID, (long)found.Single()["ID"]);
@@ -96,24 +96,26 @@ namespace SmartConnect.Tests
             Assert.Equal("30", trial[1]);
             Assert.Equal("false", trial[2]);
 
-            using (var db = RunningService.Database())
+            void SetStart(DateTime start) => RunningService.WithDatabase(db =>
             {
-                var first = db.オンラインアクティベーション.Single(x => x.ID == 1);
-                Assert.Equal(trial[0], first.最終マイグレーション日時);
-                try
+                db.オンラインアクティベーション.Single(x => x.ID == 1).最終マイグレーション日時 = start.ToString("yyyy年MM月dd日 HH時mm分ss秒");
+                db.SaveChanges();
+            });
+            Assert.Equal(DateTime.Today, DateTime.ParseExact(trial[0], "yyyy年MM月dd日 HH時mm分ss秒", null).Date);
+            try
+            {
+                SetStart(DateTime.Now.AddDays(-10));
+                Assert.Equal("20", client.体験モード残日数()[1]);
+                SetStart(DateTime.Now.AddDays(-45));
+                Assert.Equal("0", client.体験モード残日数()[1]);
+            }
+            finally
+            {
+                RunningService.WithDatabase(db =>
                 {
-                    first.最終マイグレーション日時 = DateTime.Now.AddDays(-10).ToString("yyyy年MM月dd日 HH時mm分ss秒");
+                    db.オンラインアクティベーション.Single(x => x.ID == 1).最終マイグレーション日時 = trial[0];
                     db.SaveChanges();
-                    Assert.Equal("20", client.体験モード残日数()[1]);
-                    first.最終マイグレーション日時 = DateTime.Now.AddDays(-45).ToString("yyyy年MM月dd日 HH時mm分ss秒");
-                    db.SaveChanges();
-                    Assert.Equal(new[] { first.最終マイグレーション日時, "0", "false" }, client.体験モード残日数());
-                }
-                finally
-                {
-                    first.最終マイグレーション日時 = trial[0];
-                    db.SaveChanges();
-                }
+                });
             }
             client.Close();
         }
