@@ -85,6 +85,15 @@ namespace SmartConnectService
             }
 
             OpenDuplex();
+
+            try
+            {
+                着信処理.開始();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex.ToString());
+            }
         }
 
         void OpenDuplex()
@@ -122,6 +131,14 @@ namespace SmartConnectService
         protected override void OnStop()
         {
             生存確認タイマー?.Stop();
+            try
+            {
+                着信処理.停止();
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex.ToString());
+            }
             Close(duplexHost);
             Close(restHost);
             logger.Info("サービス停止");

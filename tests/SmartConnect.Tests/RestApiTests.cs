@@ -15,42 +15,47 @@ namespace SmartConnect.Tests
             this.service = service;
         }
 
-        // group, key member, a text member, has DELETE, the list read hides row ID 1
-        public static readonly TheoryData<string, string, string, bool, bool> Groups = new TheoryData<string, string, string, bool, bool>
+        // group, key member, a text member, has DELETE, rows: "many", "one" (the definition screens keep
+        // row ID 1: POST adds it, PUT changes it) or "hidden1" (the list read hides row ID 1)
+        public static readonly TheoryData<string, string, string, bool, string> Groups = new TheoryData<string, string, string, bool, string>
         {
-            { "SIP-ServerConnection", "ID", "接続先名", true, true },
-            { "CustomerAddress", "顧客ID", "会社名", true, false },
-            { "IncomingCall-URL", "ID", "呼出URL", true, false },
-            { "IncomingCall-Command", "ID", "呼出コマンド", true, false },
-            { "Notification-LINE-AccessToken", "ID", "アクセストークン", true, false },
-            { "Notification-Email-Address", "ID", "メールアドレス", true, false },
-            { "PhoneNumber-SearchSite", "ID", "URL", true, false },
-            { "MessDef-Mail", "ID", "件名", false, false },
-            { "MessDef-Line", "ID", "メッセージ", false, false },
-            { "MessDef-Toast", "ID", "タイトル", false, false },
-            { "Mail-Account", "ID", "アカウント名", false, false },
-            { "Online-Activation", "ID", "クライアント名", true, true },
-            { "DataBackup", "ID", "バックアップモード", false, false },
-            { "UserManagement", "ID", "ユーザー名", true, false },
-            { "Output-CSV", "ID", "すべてにチェックを付ける", false, false },
-            { "Output-EXCEL", "ID", "すべてにチェックを付ける", false, false },
+            { "SIP-ServerConnection", "ID", "接続先名", true, "hidden1" },
+            { "CustomerAddress", "顧客ID", "会社名", true, "many" },
+            { "IncomingCall-URL", "ID", "呼出URL", true, "many" },
+            { "IncomingCall-Command", "ID", "呼出コマンド", true, "many" },
+            { "Notification-LINE-AccessToken", "ID", "アクセストークン", true, "many" },
+            { "Notification-Email-Address", "ID", "メールアドレス", true, "many" },
+            { "PhoneNumber-SearchSite", "ID", "URL", true, "many" },
+            { "MessDef-Mail", "ID", "件名", false, "one" },
+            { "MessDef-Line", "ID", "メッセージ", false, "one" },
+            { "MessDef-Toast", "ID", "タイトル", false, "one" },
+            { "Mail-Account", "ID", "アカウント名", false, "one" },
+            { "Online-Activation", "ID", "クライアント名", true, "hidden1" },
+            { "DataBackup", "ID", "バックアップモード", false, "one" },
+            { "UserManagement", "ID", "ユーザー名", true, "many" },
+            { "Output-CSV", "ID", "すべてにチェックを付ける", false, "one" },
+            { "Output-EXCEL", "ID", "すべてにチェックを付ける", false, "one" },
         };
 
         static string Body(string field, string value) => new JObject { [field] = value }.ToString();
 
         [Theory]
         [MemberData(nameof(Groups))]
-        public void PostGetPutDelete(string group, string key, string field, bool hasDelete, bool firstRowHidden)
+        public void PostGetPutDelete(string group, string key, string field, bool hasDelete, string rows)
         {
-            if (firstRowHidden)
+            if (rows == "hidden1")
             {
                 service.Send("POST", group, Body(field, "placeholder"));
             }
-            var added = Guid.NewGuid().ToString("N");
-            Assert.Equal("True", (string)service.Send("POST", group, Body(field, added))["result"]);
-            var row = service.Get(group).Single(x => (string)x[field] == added);
-            var id = (long)row[key];
-            Assert.Equal(added, (string)service.Get(group + "/" + id).Single()[field]);
+            long id = 1;
+            if (rows != "one" || !service.Get(group).Any())
+            {
+                var added = Guid.NewGuid().ToString("N");
+                Assert.Equal("True", (string)service.Send("POST", group, Body(field, added))["result"]);
+                var row = service.Get(group).Single(x => (string)x[field] == added);
+                id = (long)row[key];
+                Assert.Equal(added, (string)service.Get(group + "/" + id).Single()[field]);
+            }
 
             var changed = Guid.NewGuid().ToString("N");
             Assert.Equal("True", (string)service.Send("PUT", group + "/" + id, Body(field, changed))["result"]);
@@ -66,7 +71,7 @@ namespace SmartConnect.Tests
         [Theory]
         [MemberData(nameof(Groups))]
 #pragma warning disable xUnit1026 // the table's other columns are for PostGetPutDelete
-        public void NonNumericValueAndEmptyBodyAnswerFalse(string group, string key, string field, bool hasDelete, bool firstRowHidden)
+        public void NonNumericValueAndEmptyBodyAnswerFalse(string group, string key, string field, bool hasDelete, string rows)
         {
             AssertFalse((JObject)service.Get(group + "/abc"));
             AssertFalse(service.Send("PUT", group + "/abc", Body(field, "x")));
