@@ -23,6 +23,7 @@ namespace SmartConnectService
         ServiceHost restHost;
         ServiceHost duplexHost;
         System.Timers.Timer 生存確認タイマー;
+        System.Timers.Timer バックアップタイマー;
 
         public Service()
         {
@@ -86,6 +87,10 @@ namespace SmartConnectService
 
             OpenDuplex();
 
+            バックアップタイマー = new System.Timers.Timer(15000);
+            バックアップタイマー.Elapsed += (sender, e) => 自動バックアップ.確認();
+            バックアップタイマー.Start();
+
             try
             {
                 着信処理.開始();
@@ -131,6 +136,7 @@ namespace SmartConnectService
         protected override void OnStop()
         {
             生存確認タイマー?.Stop();
+            バックアップタイマー?.Stop();
             try
             {
                 着信処理.停止();
