@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using ExceptionHandling;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Drawing;
@@ -12,10 +11,7 @@ using System.ComponentModel;
 using System.Web;
 using Microsoft.Win32;
 using System.Diagnostics;
-using Logs_MessageBoxes;
-using 通信連携サポーター;
 using WpfSmartConnect.Properties;
-using static WpfSmartConnect.Configurations;
 
 namespace WpfSmartConnect
 {
