@@ -917,7 +917,7 @@ namespace WpfSmartConnect
                     sheetメッセージ定義_LINE用.SetRangeDataFormat("A1", CellDataFormatFlag.Text);
                     // This sheet has a single column. Row 1 is filled from the メッセージ field of the
                     // first record.
-                    sheetメッセージ定義_LINE用[0, 0] = "件名";
+                    sheetメッセージ定義_LINE用[0, 0] = "メッセージ";
                     if (d_メッセージ定義_LINE用.Count > 0)
                     {
                         sheetメッセージ定義_LINE用.SetRangeDataFormat(string.Format("A{0}", rメッセージ定義_LINE用 + 1), CellDataFormatFlag.Text);

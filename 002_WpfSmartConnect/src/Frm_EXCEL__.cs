@@ -918,7 +918,7 @@ namespace WpfSmartConnect
                     shtI1.SetRangeDataFormat("A1", unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);
 
                     // EXCELに行方向の見出しを作る
-                    shtI1["A1"] = "件名";
+                    shtI1["A1"] = "メッセージ";
 
                     // リスト行数確認
                     if (d_メッセージ定義_LINE用.Count > 0)

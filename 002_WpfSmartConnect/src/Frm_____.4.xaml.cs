@@ -317,12 +317,12 @@ namespace WpfSmartConnect
                     // containing hyphens matches only an entry whose field is the same after
                     // stripping.
                     if ((tbl.顧客ID == _id) ||
-                      (tbl.電話1.Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      (tbl.電話2.Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      (tbl.電話3.Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      (tbl.FAX.Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      (tbl.IP電話.Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      (tbl.携帯電話.Replace("-", "").Replace(" ", "").Trim() == _from))
+                      ((tbl.電話1 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
+                      ((tbl.電話2 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
+                      ((tbl.電話3 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
+                      ((tbl.FAX ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
+                      ((tbl.IP電話 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
+                      ((tbl.携帯電話 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from))
                     {
                         _msg = true;
                         // _idx is the position within dt, so the edit form receives the same list

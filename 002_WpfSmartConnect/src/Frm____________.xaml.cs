@@ -1256,7 +1256,7 @@ namespace WpfSmartConnect
                     {
                         t_focusedElementName = ((TextBox)item).Name;
                     }
-                    else if (item.GetType().Name == "RitchTextBox")
+                    else if (item.GetType().Name == "RichTextBox")
                     {
                         t_focusedElementName = ((RichTextBox)item).Name;
                     }
@@ -1340,9 +1340,9 @@ namespace WpfSmartConnect
                             break;
                         case "Cmb_本文テキストフォーマット":
                             break;
-                        case "登録":
+                        case "Btn_Regist":
                             break;
-                        case "閉じる":
+                        case "Btn_Cancel":
                             break;
 
                         default:
@@ -1377,7 +1377,7 @@ namespace WpfSmartConnect
                     {
                         t_focusedElementName = ((TextBox)item).Name;
                     }
-                    else if (item.GetType().Name == "RitchTextBox")
+                    else if (item.GetType().Name == "RichTextBox")
                     {
                         t_focusedElementName = ((RichTextBox)item).Name;
                     }
@@ -1460,9 +1460,9 @@ namespace WpfSmartConnect
                             break;
                         case "Cmb_本文テキストフォーマット":
                             break;
-                        case "登録":
+                        case "Btn_Regist":
                             break;
-                        case "閉じる":
+                        case "Btn_Cancel":
                             break;
 
                         default:

@@ -1257,7 +1257,7 @@ namespace WpfSmartConnect
                     {
                         strActiveControl = ((TextBox)focusedControl).Name;
                     }
-                    else if (focusedControl.GetType().Name == "RitchTextBox")
+                    else if (focusedControl.GetType().Name == "RichTextBox")
                     {
                         strActiveControl = ((RichTextBox)focusedControl).Name;
                     }
@@ -1308,8 +1308,8 @@ namespace WpfSmartConnect
                         case "btn_URL":
                         case "btn_電話番号検索サイト":
                         case "btn_地図URL":
-                        case "登録":
-                        case "閉じる":
+                        case "Btn_Regist":
+                        case "Btn_Cancel":
                             break;
                         default:
                             this.active_text = 0;  //どれでもない場合はアクティブなテキスト無し
@@ -1342,7 +1342,7 @@ namespace WpfSmartConnect
                     {
                         strActiveControl = ((TextBox)focusedControl).Name;
                     }
-                    else if (focusedControl.GetType().Name == "RitchTextBox")
+                    else if (focusedControl.GetType().Name == "RichTextBox")
                     {
                         strActiveControl = ((RichTextBox)focusedControl).Name;
                     }
@@ -1390,8 +1390,8 @@ namespace WpfSmartConnect
                         case "btn_URL":
                         case "btn_電話番号検索サイト":
                         case "btn_地図URL":
-                        case "登録":
-                        case "閉じる":
+                        case "Btn_Regist":
+                        case "Btn_Cancel":
                             break;
                         default:
                             this.active_text = 0;  //どれでもない場合はアクティブなテキスト無し

@@ -189,12 +189,11 @@ namespace WpfSmartConnect
                     System.Version msi_ver = new Version("0.0.0");
                     System.Version sms_ver = new Version("0.0.0");
 
-                    string ver_str = get_msi_version(exeFolder + "\\CTI_SmartConnectService.msi");
-
                     bool isUpdate = false;
 
                     try
                     {
+                        string ver_str = get_msi_version(exeFolder + "\\CTI_SmartConnectService.msi");
                         msi_ver = new Version(ver_str);
                         sms_ver = new Version(sms_version);
                         // MSIのバージョンが新しい場合
@@ -241,7 +240,7 @@ namespace WpfSmartConnect
                                 // バッチを起動
                                 System.Diagnostics.Process.Start(
                                     updater_exe, 
-                                    "ServiceUpdater OFF");
+                                    "CTI_SmartConnectService OFF");
 
                                 // 既存のサービスをアンインストール
                                 // UAC管理者権限起動（アンインストール）
@@ -431,6 +430,7 @@ namespace WpfSmartConnect
                                     {
                                         _client = new DuplexServiceClient(new InstanceContext(this));
                                         _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
+                                        _client.Open();
                                     }
                                     if (_client.State == CommunicationState.Opened)
                                     {
@@ -930,6 +930,7 @@ namespace WpfSmartConnect
                     {
                         _client = new DuplexServiceClient(new InstanceContext(this));
                         _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
+                        _client.Open();
                     }
                     if (_client.State == CommunicationState.Opened)
                     {
@@ -1256,6 +1257,7 @@ namespace WpfSmartConnect
                             {
                                 _client = new DuplexServiceClient(new InstanceContext(this));
                                 _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
+                                _client.Open();
                             }
                             if (_client.State == CommunicationState.Opened)
                             {

@@ -38,6 +38,26 @@ namespace SmartConnect.Tests
             client.Close();
         }
 
+        /// <summary>
+        /// The login reads ユーザー管理; the notification-target screens send (rows, deleted rows).
+        /// </summary>
+        [Theory]
+        [InlineData("ユーザー管理", "ユーザー名")]
+        [InlineData("通知先メールアドレス", "メールアドレス")]
+        [InlineData("通知先LINEアクセストークン", "アクセストークン")]
+        public void ScreenSendsRowsAndDeletedRows(string operation, string field)
+        {
+            var client = Client();
+            Func<string, string, string> call = (json, deleted) => (string)typeof(SCS_ServiceClient).GetMethod(operation, new[] { typeof(string), typeof(string) }).Invoke(client, new object[] { json, deleted });
+            var value = Guid.NewGuid().ToString("N");
+            Assert.Equal("", call(new JArray(new JObject { ["ID"] = 0, ["有効"] = "True", [field] = value }).ToString(), "[]"));
+            var row = JArray.Parse(call(null, null)).Single(x => (string)x[field] == value);
+
+            Assert.Equal("", call("[]", new JArray(row).ToString()));
+            Assert.DoesNotContain(JArray.Parse(call(null, null)), x => (string)x[field] == value);
+            client.Close();
+        }
+
         [Fact]
         public void WriteWithBadJsonAnswersTheMessage()
         {
