@@ -33,6 +33,16 @@ namespace SmartConnect.Tests
         }
 
         [Fact]
+        public void AnswersCarryTheCorsHeaders()
+        {
+            var get = service.Http.GetAsync(RunningService.Rest + "ContainmentLine").Result;
+            Assert.Equal("*", get.Headers.GetValues("Access-Control-Allow-Origin").Single());
+            var post = service.Http.PostAsync(RunningService.Rest + "ContainmentLine", new System.Net.Http.StringContent("{}", System.Text.Encoding.UTF8, "application/json")).Result;
+            Assert.Equal("*", post.Headers.GetValues("Access-Control-Allow-Origin").Single());
+            Assert.Contains("PUT", post.Headers.GetValues("Access-Control-Allow-Methods").Single());
+        }
+
+        [Fact]
         public void EmptyBodyIsRefused()
         {
             var answer = service.Send("POST", "ContainmentLine", "{}");
