@@ -31,11 +31,11 @@ namespace SmartConnectService
         static string LINE通知URL;
         static readonly List<着信アカウント> アカウント一覧 = new List<着信アカウント>();
 
-        /// <summary>設定のオン ("True" またはコンボの "する")</summary>
+        /// <summary>設定のオン: 一覧の "True"、メールアカウント画面の "ON"、コンボの "する"</summary>
         public static bool オン(string value)
         {
             var v = (value ?? "").Trim();
-            return string.Equals(v, "True", StringComparison.OrdinalIgnoreCase) || v == "する";
+            return string.Equals(v, "True", StringComparison.OrdinalIgnoreCase) || string.Equals(v, "ON", StringComparison.OrdinalIgnoreCase) || v == "する";
         }
 
         /// <summary>比較用にハイフンと空白を除いた番号</summary>

@@ -62,7 +62,7 @@ namespace SmartConnect.Tests
                     Single(db.メッセージ定義_メール用, d => { d.件名 = "着信 {{相手TEL}} {{会社名}}"; d.メッセージ = "{{担当者名}}様から {{着信TEL}} ({{種別}})\r\n{{電話番号検索サイト}}\r\n{{地図URL}}"; d.本文テキストフォーマット = "テキスト"; });
                     Single(db.メッセージ定義_LINE用, d => d.メッセージ = "LINE {{相手TEL}} {{会社名}}");
                     Single(db.メッセージ定義_トースト用, d => { d.タイトル = "着信 {{会社名}}"; d.メッセージ = "{{担当者名}} {{顧客ID}}"; });
-                    Single(db.メールアカウント, a => { a.アカウント名 = "cti@example.jp"; a.送信者名 = "CTI"; a.送信メールサーバーアドレス = "localhost"; a.送信メールサーバーポート番号 = smtp.Port.ToString(); a.送信メールにSSLを使う = "False"; a.送信サーバーは認証が必要 = "False"; });
+                    Single(db.メールアカウント, a => { a.アカウント名 = "cti@example.jp"; a.送信者名 = "CTI"; a.送信メールサーバーアドレス = "localhost"; a.送信メールサーバーポート番号 = smtp.Port.ToString(); a.送信メールにSSLを使う = "OFF"; a.送信サーバーは認証が必要 = "OFF"; });
                     db.電話番号検索サイト.Add(new 電話番号検索サイト { 有効 = "True", サイト名 = "検索", URL = "https://search.example/{{相手TEL}}" });
                     db.通知先メールアドレス.AddRange(new[]
                     {
