@@ -30,7 +30,7 @@ namespace SmartConnectService
         public void Regist(string name)
         {
             var セッションID = OperationContext.Current.SessionId;
-            var 行 = new 接続中クライアント { セッションID = セッションID, クライアント名 = name, 接続開始日時 = DateTime.Now.ToString("yyyy年MM月dd日 HH時mm分ss秒") };
+            var 行 = new 接続中クライアント { セッションID = セッションID, クライアント名 = name, 接続開始日時 = DateTime.Now.ToString(RestService.日時書式) };
             using (var db = Service.OpenDatabase())
             {
                 db.接続中クライアント.Add(行);

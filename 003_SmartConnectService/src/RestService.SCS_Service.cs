@@ -18,7 +18,8 @@ namespace SmartConnectService
     public partial class RestService : ISCS_Service
     {
         const int 体験期間日数 = 30;
-        const string 日時書式 = "yyyy年MM月dd日 HH時mm分ss秒";
+        /// <summary>サービスが日時を書く書式 (着信日時、接続開始日時、データ更新日時)</summary>
+        internal const string 日時書式 = "yyyy年MM月dd日 HH時mm分ss秒";
 
         static string 応答(string json, string workerAnswer)
         {

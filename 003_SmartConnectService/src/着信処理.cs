@@ -25,7 +25,6 @@ namespace SmartConnectService
     public static class 着信処理
     {
         static readonly ILog logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-        const string 日時書式 = "yyyy年MM月dd日 HH時mm分ss秒";
 
         static Endpoint endpoint;
         static string LINE通知URL;
@@ -136,7 +135,7 @@ namespace SmartConnectService
         public static void 着信(string 相手TEL, string 着信TEL)
         {
             logger.Info("着信: " + 相手TEL + " → " + 着信TEL);
-            var 記録 = new 着信記録 { 着信日時 = DateTime.Now.ToString(日時書式), 着信TEL = 着信TEL, 相手TEL = 相手TEL };
+            var 記録 = new 着信記録 { 着信日時 = DateTime.Now.ToString(RestService.日時書式), 着信TEL = 着信TEL, 相手TEL = 相手TEL };
             収容回線 回線;
             顧客アドレス帳 顧客;
             List<電話番号検索サイト> 検索サイト;
