@@ -140,43 +140,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -184,7 +184,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.顧客ID == k_id).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -196,43 +196,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -240,7 +240,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -255,43 +255,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -299,7 +299,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.顧客ID == k_id).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -311,43 +311,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -355,7 +355,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -613,43 +613,43 @@ namespace SmartConnectService
                                                         case 1:
                                                             {
 
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -657,7 +657,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -669,43 +669,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -713,7 +713,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderByDescending(x => x.着信日時).Where(x => x.ID == no).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -728,43 +728,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id || x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -772,7 +772,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.顧客ID == k_id).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }
@@ -784,43 +784,43 @@ namespace SmartConnectService
                                                     {
                                                         case 1:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 2:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 3:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 4:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 5:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         case 6:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
                                                         default:
                                                             {
-                                                                var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Select(x => x);
+                                                                var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Where(x => x.相手TEL == _from0 || x.相手TEL == _from1 || x.相手TEL == _from2 || x.相手TEL == _from3 || x.相手TEL == _from4 || x.相手TEL == _from5).Take(top).Select(x => x);
                                                                 data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                                 break;
                                                             }
@@ -828,7 +828,7 @@ namespace SmartConnectService
                                                 }
                                                 else
                                                 {
-                                                    var vs2 = context.着信記録.AsNoTracking().Take(top).OrderBy(x => x.着信日時).Where(x => x.ID == no).Select(x => x);
+                                                    var vs2 = context.着信記録.AsNoTracking().OrderBy(x => x.着信日時).Where(x => x.ID == no).Take(top).Select(x => x);
                                                     data = Newtonsoft.Json.JsonConvert.SerializeObject(vs2, Newtonsoft.Json.Formatting.None);
                                                 }
                                             }

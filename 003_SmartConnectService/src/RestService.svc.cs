@@ -163,13 +163,13 @@ namespace SmartConnectService
                     {
                         if (no < 0)
                         {
-                            var owners = DB.SIPサーバー接続設定.AsNoTracking().Where(x => x.ID > 1).Select(x => x).OrderBy(x => x.ID);
+                            var owners = DB.SIPサーバー接続設定.AsNoTracking().Select(x => x).OrderBy(x => x.ID);
                             string json2 = JsonConvert.SerializeObject(owners, Formatting.None);
                             return json2;
                         }
                         else
                         {
-                            var owners = DB.SIPサーバー接続設定.AsNoTracking().Where(x => x.ID>1 && x.ID == no).Select(x => x).OrderBy(x => x.ID);
+                            var owners = DB.SIPサーバー接続設定.AsNoTracking().Where(x => x.ID == no).Select(x => x).OrderBy(x => x.ID);
                             string json2 = JsonConvert.SerializeObject(owners, Formatting.None);
                             return json2;
                         }

@@ -16,10 +16,11 @@ namespace SmartConnect.Tests
         }
 
         // group, key member, a text member, has DELETE, rows: "many", "one" (the definition screens keep
-        // row ID 1: POST adds it, PUT changes it) or "hidden1" (the list read hides row ID 1)
+        // row ID 1: POST adds it, PUT changes it), "first" (on an empty table the first saved row, ID 1, is
+        // listed) or "hidden1" (the list read hides row ID 1, the trial record)
         public static readonly TheoryData<string, string, string, bool, string> Groups = new TheoryData<string, string, string, bool, string>
         {
-            { "SIP-ServerConnection", "ID", "接続先名", true, "hidden1" },
+            { "SIP-ServerConnection", "ID", "接続先名", true, "first" },
             { "CustomerAddress", "顧客ID", "会社名", true, "many" },
             { "IncomingCall-URL", "ID", "呼出URL", true, "many" },
             { "IncomingCall-Command", "ID", "呼出コマンド", true, "many" },
@@ -47,6 +48,14 @@ namespace SmartConnect.Tests
             {
                 service.Send("POST", group, Body(field, "placeholder"));
             }
+            if (rows == "first")
+            {
+                RunningService.WithDatabase(db =>
+                {
+                    db.Database.ExecuteSqlCommand("DELETE FROM SIPサーバー接続設定");
+                    db.Database.ExecuteSqlCommand("DELETE FROM sqlite_sequence WHERE name = @p0", "SIPサーバー接続設定");
+                });
+            }
             long id = 1;
             if (rows != "one" || !service.Get(group).Any())
             {
@@ -54,6 +63,7 @@ namespace SmartConnect.Tests
                 Assert.Equal("True", (string)service.Send("POST", group, Body(field, added))["result"]);
                 var row = service.Get(group).Single(x => (string)x[field] == added);
                 id = (long)row[key];
+                Assert.True(rows != "first" || id == 1);
                 Assert.Equal(added, (string)service.Get(group + "/" + id).Single()[field]);
             }
 
@@ -103,6 +113,13 @@ namespace SmartConnect.Tests
         public void ReceivedCallRecordListOneFilterAndPut()
         {
             var tag = DateTime.Now.Ticks.ToString().Substring(10);
+            // more calls stored before these than the queries' top
+            RunningService.WithDatabase(db =>
+            {
+                db.着信記録.Add(new SmartConnectService.着信記録 { 着信日時 = "2025年12月31日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "09" + tag });
+                db.着信記録.Add(new SmartConnectService.着信記録 { 着信日時 = "2025年12月31日 10時00分00秒", 着信TEL = "0300000000", 相手TEL = "09" + tag });
+                db.SaveChanges();
+            });
             var a = new SmartConnectService.着信記録 { 着信日時 = "2026年01月01日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "01" + tag, 顧客ID = 9000 + DateTime.Now.Second };
             var b = new SmartConnectService.着信記録 { 着信日時 = "2026年01月02日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "02" + tag };
             var c = new SmartConnectService.着信記録 { 着信日時 = "2026年01月03日 09時00分00秒", 着信TEL = "0300000000", 相手TEL = "03" + tag };
@@ -118,11 +135,13 @@ namespace SmartConnect.Tests
             Assert.Equal(b.相手TEL, (string)service.Get("ReceivedCall-Record/" + b.ID).Single()["相手TEL"]);
 
             // 顧客ID or one of the numbers, oldest first
-            var byCustomerOrNumber = service.Get("ReceivedCall-Record/100/false/" + a.顧客ID + "/" + b.相手TEL).Select(x => (long)x["ID"]).ToList();
+            var byCustomerOrNumber = service.Get("ReceivedCall-Record/2/false/" + a.顧客ID + "/" + b.相手TEL).Select(x => (long)x["ID"]).ToList();
             Assert.Equal(new[] { a.ID, b.ID }, byCustomerOrNumber);
             // two numbers joined by '&', newest first
-            var byNumbers = service.Get("ReceivedCall-Record/100/true/0/" + a.相手TEL + "&" + c.相手TEL).Select(x => (long)x["ID"]).ToList();
+            var byNumbers = service.Get("ReceivedCall-Record/2/true/0/" + a.相手TEL + "&" + c.相手TEL).Select(x => (long)x["ID"]).ToList();
             Assert.Equal(new[] { c.ID, a.ID }, byNumbers);
+            // top 1: the newest fitting call
+            Assert.Equal(c.ID, (long)service.Get("ReceivedCall-Record/1/true/0/" + a.相手TEL + "&" + c.相手TEL).Single()["ID"]);
 
             var put = service.Send("PUT", "ReceivedCall-Record/" + b.ID, "{\"相手TEL\":\"" + b.相手TEL + "\",\"ステータス\":\"対応済\"}");
             Assert.Equal("True", (string)put["result"]);
