@@ -251,7 +251,7 @@ namespace WpfSmartConnect
             try
             {
                 int i = this.dg_ichiran.SelectedIndex;
-                if (i >= 0)
+                if (i >= 0 && i < ((電話番号検索サイト一覧)this.dg_ichiran.DataContext).d_電話番号検索サイト.Count)
                 {
                     switch (this.Tb_drower_title.Text)
                     {

@@ -1,6 +1,6 @@
 /*
- * Application class whose only logic writes a debug log entry when the Windows session ends; the
- * main window and this handler are wired from the XAML.
+ * Application class: configures log4net from log4net.config beside the exe and writes a debug log
+ * entry when the Windows session ends; the main window and this handler are wired from the XAML.
  */
 using System.Windows;
 using System.Reflection;
@@ -24,6 +24,7 @@ namespace WpfSmartConnect
 
         public App()
         {
+            XmlConfigurator.ConfigureAndWatch(new System.IO.FileInfo(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
         }
     }
 }

@@ -622,9 +622,9 @@ namespace WpfSmartConnect
                 }
 
                 int _i = dg_ichiran.SelectedIndex;
-                // With no selected row the settings become a new user row; that row has only this
-                // one field set and no 属性.
-                if (_i >= 0)
+                // With no selected row, or the new-row line selected, the settings become a new user
+                // row; that row has only this one field set and no 属性.
+                if (_i >= 0 && _i < ((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理.Count)
                 {
                     switch (Tb_drower_title.Text)
                     {

@@ -419,9 +419,9 @@ namespace WpfSmartConnect
             try
             {
                 int idx = this.dg_ichiran.SelectedIndex;
-                // With no row selected (index -1), a new rule is appended holding only this field,
-                // with the others left at their defaults.
-                if (idx >= 0)
+                // With no row selected (index -1) or the new-row line selected (index = Count), a new
+                // rule is appended holding only this field, with the others left at their defaults.
+                if (idx >= 0 && idx < ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.Count)
                 {
                     switch (this.Tb_drower_title.Text)
                     {
