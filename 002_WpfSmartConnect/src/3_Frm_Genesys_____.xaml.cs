@@ -170,7 +170,7 @@ namespace WpfSmartConnect
         {
             try
             {
-                if (e.Key == Key.Delete)
+                if (e.Key == Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     var dg = (System.Windows.Controls.DataGrid)sender;
                     if (dg != null)
@@ -226,7 +226,7 @@ namespace WpfSmartConnect
                 this.Tb_drower_title.Text = "URL";
                 try
                 {
-                    int i = this.dg_ichiran.SelectedIndex;
+                    int i = ((電話番号検索サイト一覧)this.dg_ichiran.DataContext).d_電話番号検索サイト.IndexOf(this.dg_ichiran.SelectedItem as 電話番号検索サイト);
                     this.Txt_InsertText.Text = ((電話番号検索サイト一覧)this.dg_ichiran.DataContext).d_電話番号検索サイト[i].URL;
                 }
                 catch
@@ -250,7 +250,7 @@ namespace WpfSmartConnect
         {
             try
             {
-                int i = this.dg_ichiran.SelectedIndex;
+                int i = ((電話番号検索サイト一覧)this.dg_ichiran.DataContext).d_電話番号検索サイト.IndexOf(this.dg_ichiran.SelectedItem as 電話番号検索サイト);
                 if (i >= 0 && i < ((電話番号検索サイト一覧)this.dg_ichiran.DataContext).d_電話番号検索サイト.Count)
                 {
                     switch (this.Tb_drower_title.Text)

@@ -190,9 +190,9 @@ namespace WpfSmartConnect
         {
             try
             {
-                // Only the Delete key queues rows; the grid's own handling still removes them from
-                // the displayed list after this preview handler.
-                if (e.Key == Key.Delete)
+                // Only a Delete that the grid carries out (not one in a cell being edited) queues rows;
+                // the grid's own handling still removes them from the displayed list after this handler.
+                if (e.Key == Key.Delete && System.Windows.Controls.DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     var dg = (System.Windows.Controls.DataGrid)sender;
                     if (dg != null)

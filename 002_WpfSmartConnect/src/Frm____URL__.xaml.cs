@@ -226,7 +226,7 @@ namespace WpfSmartConnect
                 // Delete records the selected rows in the deleted list for the service, while the
                 // DataGrid's own handling removes them from the visible list; this handler runs in
                 // PreviewKeyDown, before that removal, so SelectedItems still holds the rows.
-                if (e.Key == System.Windows.Input.Key.Delete)
+                if (e.Key == System.Windows.Input.Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     //リストのレコードは削除しない
                     //"_削除済み"テーブルにレコードを追加する
@@ -426,10 +426,10 @@ namespace WpfSmartConnect
                 try
                 {
                     Tb_drower_title.Text = "着信TEL";
-                    // When the placeholder row or no row is selected, the index is -1 or past the
-                    // end; the inner catch turns that into an empty editor, so the drawer opens
+                    // When the placeholder row or no row is selected, the index in the list is -1;
+                    // the inner catch turns that into an empty editor, so the drawer opens
                     // for a new row instead of showing an error.
-                    var id = this.dg_ichiran.SelectedIndex;
+                    var id = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時URL呼出);
                     this.Txt_InsertText.Text = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出[id].着信TEL;
                 }
                 catch
@@ -466,7 +466,7 @@ namespace WpfSmartConnect
                 try
                 {
                     Tb_drower_title.Text = "相手TEL";
-                    var id = this.dg_ichiran.SelectedIndex;
+                    var id = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時URL呼出);
                     this.Txt_InsertText.Text = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出[id].相手TEL;
                 }
                 catch
@@ -499,7 +499,7 @@ namespace WpfSmartConnect
                 try
                 {
                     Tb_drower_title.Text = "呼出URL";
-                    var id = this.dg_ichiran.SelectedIndex;
+                    var id = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時URL呼出);
                     this.Txt_InsertText.Text = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出[id].呼出URL;
                 }
                 catch
@@ -531,10 +531,10 @@ namespace WpfSmartConnect
         {
             try
             {
-                // SelectedIndex is -1 with no selection, and it equals Count when the new-item
-                // placeholder row is selected; both cases fall through to adding a new row instead
+                // The selected row's place in the list (not in the sorted view) is -1 with no selection
+                // and on the new-item placeholder row; both cases fall through to adding a new row instead
                 // of indexing past the end.
-                var id = this.dg_ichiran.SelectedIndex;
+                var id = ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時URL呼出);
                 if (id >= 0 && id < ((着信時URL呼出一覧)dg_ichiran.DataContext).d_着信時URL呼出.Count)
                 {
                     // The drawer title text doubles as the key for which field to write back, so

@@ -165,7 +165,7 @@ namespace WpfSmartConnect
         {
             try
             {
-                if (e.Key == Key.Delete)
+                if (e.Key == Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     DataGrid _dg = (DataGrid)sender;
 

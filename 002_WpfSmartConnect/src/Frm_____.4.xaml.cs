@@ -255,13 +255,13 @@ namespace WpfSmartConnect
                 try
                 {
                     // A click on the cell button may reach this handler before the row is
-                    // selected, or with no row selected at all (-1); any failure here is swallowed
-                    // and the lookup runs with an empty number.
-                    int _sel = this.dg_ichiran.SelectedIndex;
+                    // selected, or with no row selected at all (-1); then no site is opened.
+                    int _sel = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録.IndexOf(this.dg_ichiran.SelectedItem as 着信記録);
                     _get_Data = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録[_sel].相手TEL ?? "";
                 }
                 catch
                 {
+                    return;
                 }
                 電話番号検索サイト一覧 dt = new 電話番号検索サイト一覧();
                 foreach (電話番号検索サイト col in dt.d_電話番号検索サイト)
@@ -298,10 +298,10 @@ namespace WpfSmartConnect
                 try
                 {
                     // If no row is selected, the indexer throws and is swallowed, leaving _id as 0
-                    // and _from as empty, so the match below then runs against those values.
-                    int _sel = this.dg_ichiran.SelectedIndex;
+                    // and _from as empty; an empty _from matches no phone field below.
+                    int _sel = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録.IndexOf(this.dg_ichiran.SelectedItem as 着信記録);
                     _id = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録[_sel].顧客ID;
-                    _from = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録[_sel].相手TEL;
+                    _from = (((着信記録一覧)dg_ichiran.DataContext).d_着信記録[_sel].相手TEL ?? "").Replace("-", "").Replace(" ", "").Trim();
                 }
                 catch
                 {
@@ -312,17 +312,15 @@ namespace WpfSmartConnect
                 顧客アドレス帳一覧 dt = new 顧客アドレス帳一覧();
                 foreach (顧客アドレス帳 tbl in dt.d_顧客アドレス帳)
                 {
-                    // An entry matches by customer ID or by any of six phone fields once hyphens
-                    // and spaces are removed. _from itself is not stripped, so a stored number
-                    // containing hyphens matches only an entry whose field is the same after
-                    // stripping.
-                    if ((tbl.顧客ID == _id) ||
+                    // An entry matches by customer ID or by any of six phone fields, both sides
+                    // with hyphens and spaces removed; an empty number matches no phone field.
+                    if ((tbl.顧客ID == _id) || (_from != "" && (
                       ((tbl.電話1 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
                       ((tbl.電話2 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
                       ((tbl.電話3 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
                       ((tbl.FAX ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
                       ((tbl.IP電話 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from) ||
-                      ((tbl.携帯電話 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from))
+                      ((tbl.携帯電話 ?? "").Replace("-", "").Replace(" ", "").Trim() == _from))))
                     {
                         _msg = true;
                         // _idx is the position within dt, so the edit form receives the same list
@@ -498,9 +496,9 @@ namespace WpfSmartConnect
                 // SelectedItem is null when nothing is picked in the drawer, and ToString then
                 // throws and goes to the error box, leaving the row unchanged.
                 Txt_InsertText = ChkListBox.SelectedItem.ToString();
-                int _row = dg_ichiran.SelectedIndex;
+                int _row = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録.IndexOf(dg_ichiran.SelectedItem as 着信記録);
 
-                // SelectedIndex is -1 when no grid row is selected, and in that case nothing is
+                // The index is -1 when no grid row is selected, and in that case nothing is
                 // written.
                 if (_row >= 0)
                 {

@@ -217,7 +217,7 @@ namespace WpfSmartConnect
             // still be read and recorded as deleted.
             try
             {
-                if (e.Key == Key.Delete)
+                if (e.Key == Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     if (sender is DataGrid _d)
                     {
@@ -276,10 +276,10 @@ namespace WpfSmartConnect
 
                 try
                 {
-                    // If nothing is selected SelectedIndex is -1 and the indexer throws; the inner
+                    // If nothing is selected the index is -1 and the indexer throws; the inner
                     // catch then leaves the buffer empty and the toggles keep their previous
                     // state.
-                    int _i = dg_ichiran.SelectedIndex;
+                    int _i = ((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理.IndexOf(dg_ichiran.SelectedItem as ユーザー管理);
                     Txt_InsertText = (((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理[_i].画面表示NG ?? "");
 
                     //管理者ユーザーのユーザー管理は表示NG不可
@@ -438,7 +438,7 @@ namespace WpfSmartConnect
                 {
                     // Same -1 handling as the display handler: with no selection the toggles are
                     // left unchanged.
-                    int _i = dg_ichiran.SelectedIndex;
+                    int _i = ((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理.IndexOf(dg_ichiran.SelectedItem as ユーザー管理);
                     Txt_InsertText = (((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理[_i].登録NG ?? "");
 
                     //管理者ユーザーのユーザー管理は登録NG不可
@@ -621,7 +621,7 @@ namespace WpfSmartConnect
                     Txt_InsertText += "バージョン" + " ";
                 }
 
-                int _i = dg_ichiran.SelectedIndex;
+                int _i = ((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理.IndexOf(dg_ichiran.SelectedItem as ユーザー管理);
                 // With no selected row, or the new-row line selected, the settings become a new user
                 // row; that row has only this one field set and no 属性.
                 if (_i >= 0 && _i < ((ユーザー管理一覧)dg_ichiran.DataContext).d_ユーザー管理.Count)

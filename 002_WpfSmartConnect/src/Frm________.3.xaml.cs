@@ -123,8 +123,8 @@ namespace WpfSmartConnect
 		{
 			try
 			{
-				var idx = dg_ichiran.SelectedIndex;
-				// With no row selected, the index equals Count, which the edit form receives as a
+				var idx = ((顧客アドレス帳一覧)dg_ichiran.DataContext).d_顧客アドレス帳.IndexOf(dg_ichiran.SelectedItem as 顧客アドレス帳);
+				// With no row or the new-item row selected, the index becomes Count, which the edit form receives as a
 				// new card and which is appended below instead of replacing a row.
 				if (idx < 0) idx = ((顧客アドレス帳一覧)dg_ichiran.DataContext).d_顧客アドレス帳.Count;
 
@@ -190,7 +190,7 @@ namespace WpfSmartConnect
 		{
 			try
 			{
-				if (e.Key == Key.Delete)
+				if (e.Key == Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
 				{
 					DataGrid dg = (DataGrid)sender;
 					if (dg != null)

@@ -314,8 +314,8 @@ namespace WpfSmartConnect
                 string text = @"{{着信日時}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
-                // The offset is counted in TextPointer symbols from the document start, and
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
+                // The offset is counted in TextPointer symbols back from the document end, and
                 // element boundaries count as symbols too. It is taken before the insert, so it
                 // still measures the caret's original place.
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
@@ -324,7 +324,7 @@ namespace WpfSmartConnect
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -345,7 +345,7 @@ namespace WpfSmartConnect
                 string text = @"{{相手TEL}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 // Same pattern as the other insert buttons: remember the offset, insert at the
                 // caret, then move the caret past the inserted text.
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
@@ -354,7 +354,7 @@ namespace WpfSmartConnect
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -375,7 +375,7 @@ namespace WpfSmartConnect
                 string text = @"{{着信TEL}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 // After InsertTextInRun the caret can stay in front of the new text. The caret is
                 // therefore rebuilt from the saved offset.
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
@@ -384,7 +384,7 @@ namespace WpfSmartConnect
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -405,17 +405,17 @@ namespace WpfSmartConnect
                 string text = @"{{種別}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
-                // Example: caret at offset 5, inserting {{種別}} (6 characters) moves the caret to
-                // offset 11. That is just after the closing braces, because text inside a run
-                // counts one symbol per character.
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
+                // Example: caret 5 symbols before the end; after inserting {{種別}} the caret is
+                // again 5 symbols before the end, just after the closing braces, also when the
+                // insert made a new run.
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -436,16 +436,16 @@ namespace WpfSmartConnect
                 string text = @"{{会社名}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
-                // ps is taken before the insert. It is the document start, so offsets measured
-                // from it still apply after text is added further on.
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
+                // ps is taken before the insert. It is the document end, so offsets measured
+                // from it still apply after text is added before it.
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -466,14 +466,14 @@ namespace WpfSmartConnect
                 string text = @"{{会社ふりがな}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -494,14 +494,14 @@ namespace WpfSmartConnect
                 string text = @"{{顧客ID}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -522,14 +522,14 @@ namespace WpfSmartConnect
                 string text = @"{{担当者名}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -550,14 +550,14 @@ namespace WpfSmartConnect
                 string text = @"{{担当者ふりがな}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -578,14 +578,14 @@ namespace WpfSmartConnect
                 string text = @"{{電話1}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -606,14 +606,14 @@ namespace WpfSmartConnect
                 string text = @"{{電話2}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -634,14 +634,14 @@ namespace WpfSmartConnect
                 string text = @"{{電話3}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -662,14 +662,14 @@ namespace WpfSmartConnect
                 string text = @"{{FAX}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -690,14 +690,14 @@ namespace WpfSmartConnect
                 string text = @"{{電子メール1}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -718,14 +718,14 @@ namespace WpfSmartConnect
                 string text = @"{{電子メール2}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -746,14 +746,14 @@ namespace WpfSmartConnect
                 string text = @"{{IP電話}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -774,14 +774,14 @@ namespace WpfSmartConnect
                 string text = @"{{URL}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -802,14 +802,14 @@ namespace WpfSmartConnect
                 string text = @"{{生年月日}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -830,14 +830,14 @@ namespace WpfSmartConnect
                 string text = @"{{部署}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -858,14 +858,14 @@ namespace WpfSmartConnect
                 string text = @"{{役職}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -886,14 +886,14 @@ namespace WpfSmartConnect
                 string text = @"{{性別}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -914,14 +914,14 @@ namespace WpfSmartConnect
                 string text = @"{{郵便番号}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -942,14 +942,14 @@ namespace WpfSmartConnect
                 string text = @"{{住所1}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -970,14 +970,14 @@ namespace WpfSmartConnect
                 string text = @"{{住所2}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -998,14 +998,14 @@ namespace WpfSmartConnect
                 string text = @"{{連絡先}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -1026,14 +1026,14 @@ namespace WpfSmartConnect
                 string text = @"{{連絡方法}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -1054,14 +1054,14 @@ namespace WpfSmartConnect
                 string text = @"{{メモ}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -1082,14 +1082,14 @@ namespace WpfSmartConnect
                 string text = @"{{電話番号検索サイト}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -1110,14 +1110,14 @@ namespace WpfSmartConnect
                 string text = @"{{地図URL}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();
@@ -1138,14 +1138,14 @@ namespace WpfSmartConnect
                 string text = @"{{携帯電話}}";
 
                 // 現在のキャレット位置を取得する
-                TextPointer ps = Rtxt_本文.Document.ContentStart;
+                TextPointer ps = Rtxt_本文.Document.ContentEnd;
                 int totalLength = ps.GetOffsetToPosition(Rtxt_本文.CaretPosition);
 
                 // 要素を挿入する
                 Rtxt_本文.CaretPosition.InsertTextInRun(text);
 
                 // キャレット位置を更新する
-                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength + text.Length);
+                Rtxt_本文.CaretPosition = ps.GetPositionAtOffset(totalLength);
 
                 //RichtextBoxにフォーカスを戻す
                 Rtxt_本文.Focus();

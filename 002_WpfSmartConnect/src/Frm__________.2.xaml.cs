@@ -169,7 +169,7 @@ namespace WpfSmartConnect
         {
             try
             {
-                if (e.Key == Key.Delete)
+                if (e.Key == Key.Delete && DataGrid.DeleteCommand.CanExecute(null, (IInputElement)sender))
                 {
                     DataGrid dg = (DataGrid)sender;
                     if(dg != null)
@@ -330,10 +330,9 @@ namespace WpfSmartConnect
                 try
                 {
                     this.Tb_drower_title.Text = "着信TEL";
-                    // SelectedIndex is -1 when no row is selected and points past the list on the
-                    // new-item row; the indexer then throws and the inner catch starts the drawer
-                    // empty.
-                    int idx = this.dg_ichiran.SelectedIndex;
+                    // The index is -1 when no row or the new-item row is selected; the indexer then
+                    // throws and the inner catch starts the drawer empty.
+                    int idx = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時コマンド呼出);
                     this.Txt_InsertText.Text = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出[idx].着信TEL;
                 }
                 catch
@@ -363,7 +362,7 @@ namespace WpfSmartConnect
                 try
                 {
                     this.Tb_drower_title.Text = "相手TEL";
-                    int idx = this.dg_ichiran.SelectedIndex;
+                    int idx = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時コマンド呼出);
                     this.Txt_InsertText.Text = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出[idx].相手TEL;
                 }
                 catch
@@ -389,7 +388,7 @@ namespace WpfSmartConnect
                 try
                 {
                     this.Tb_drower_title.Text = "呼出コマンド";
-                    int idx = this.dg_ichiran.SelectedIndex;
+                    int idx = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時コマンド呼出);
                     this.Txt_InsertText.Text = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出[idx].呼出コマンド;
                 }
                 catch
@@ -418,8 +417,8 @@ namespace WpfSmartConnect
         {
             try
             {
-                int idx = this.dg_ichiran.SelectedIndex;
-                // With no row selected (index -1) or the new-row line selected (index = Count), a new
+                int idx = ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.IndexOf(this.dg_ichiran.SelectedItem as 着信時コマンド呼出);
+                // With no row selected or the new-row line selected (index -1), a new
                 // rule is appended holding only this field, with the others left at their defaults.
                 if (idx >= 0 && idx < ((着信時コマンド呼出一覧)this.dg_ichiran.DataContext).d_着信時コマンド呼出.Count)
                 {

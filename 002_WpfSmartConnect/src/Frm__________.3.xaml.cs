@@ -109,8 +109,9 @@ namespace WpfSmartConnect
             {
                 logger.Debug("フォームクローズ時");
                 // The timer is stopped before the window closes so no Tick fires against a closed
-                // window. It is set to null only when it was running.
-                if (_timer.IsEnabled)
+                // window. It is set to null only when it was running; it is null when the first
+                // load failed before it was made.
+                if (_timer != null && _timer.IsEnabled)
                 {
                     _timer.Stop();
                     _timer = null;

@@ -290,19 +290,19 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    // Offsets are counted from the document start. That start is a fixed reference
-                    // point, so it stays valid after the insert.
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
+                    // Offsets are counted back from the document end. The insert goes in before
+                    // that end, so it stays a valid reference point after the insert.
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
                     // The caret offset is counted in symbols, and those include element boundaries
                     // as well as characters. It is taken before the insert changes the document.
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     // The text goes into the current run at the caret and keeps that run's
-                    // formatting.
+                    // formatting; with no run at the caret a new run is made.
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    // Each inserted character adds one symbol, so adding the length puts the caret
-                    // right after the placeholder. For example, offset 5 plus "{{着信日時}}" (8) gives
-                    // 13.
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    // Everything after the caret keeps its distance from the end, so the same
+                    // offset puts the caret right after the placeholder, also when a new run's
+                    // boundaries were added around it.
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     // Refocusing the body sets active_text back to 2, so repeated clicks keep
                     // inserting there.
@@ -333,10 +333,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -364,10 +364,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -396,10 +396,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -427,10 +427,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -458,10 +458,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -489,10 +489,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -520,10 +520,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -551,10 +551,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -582,10 +582,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -613,10 +613,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -644,10 +644,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -662,8 +662,8 @@ namespace WpfSmartConnect
         {
             try
             {
-                // The same insertion rules apply. For example, "{{FAX}}" is 7 characters, so body
-                // offset 5 becomes 12.
+                // The same insertion rules apply. For example, "{{FAX}}" is 7 characters, so a
+                // subject caret at 5 ends at 12.
                 string t_text_value = "{{FAX}}";
 
                 if (active_text == 1)
@@ -676,10 +676,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -707,10 +707,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -738,10 +738,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -769,10 +769,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -800,10 +800,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -831,10 +831,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -862,10 +862,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -893,10 +893,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -924,10 +924,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -955,10 +955,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -986,10 +986,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1017,10 +1017,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1048,10 +1048,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1079,10 +1079,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1110,10 +1110,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1141,10 +1141,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1172,10 +1172,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }
@@ -1203,10 +1203,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer lastInsertedTextStart = this.Rtxt_本文.Document.ContentStart;
-                    int textInsertionIndex = lastInsertedTextStart.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
+                    TextPointer documentEnd = this.Rtxt_本文.Document.ContentEnd;
+                    int textInsertionIndex = documentEnd.GetOffsetToPosition(this.Rtxt_本文.CaretPosition);
                     this.Rtxt_本文.CaretPosition.InsertTextInRun(t_text_value);
-                    this.Rtxt_本文.CaretPosition = lastInsertedTextStart.GetPositionAtOffset(textInsertionIndex + t_text_value.Length);
+                    this.Rtxt_本文.CaretPosition = documentEnd.GetPositionAtOffset(textInsertionIndex);
 
                     this.Rtxt_本文.Focus();
                 }

@@ -306,15 +306,14 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    // The caret is saved as a symbol offset from the document start because
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    // The caret is saved as a symbol offset back from the document end because
                     // InsertTextInRun does not move CaretPosition.
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    // Text inserted inside a run adds exactly one symbol per character, so the old
-                    // offset plus the token length lands just after the token. For example, offset
-                    // 5 plus "{{着信日時}}" (8) gives 13.
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    // Everything after the caret keeps its distance from the end, so the same
+                    // offset lands just after the token, also when the insert made a new run.
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -342,10 +341,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -373,10 +372,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -404,10 +403,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -435,10 +434,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -466,10 +465,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -497,10 +496,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -528,10 +527,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -559,10 +558,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -590,10 +589,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -621,10 +620,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -652,10 +651,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -683,10 +682,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -714,10 +713,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -745,10 +744,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -776,10 +775,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -807,10 +806,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -838,10 +837,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -869,10 +868,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -900,10 +899,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -931,10 +930,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -962,10 +961,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -993,10 +992,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1024,10 +1023,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1055,10 +1054,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1086,10 +1085,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1117,10 +1116,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1148,10 +1147,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1179,10 +1178,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 
@@ -1210,10 +1209,10 @@ namespace WpfSmartConnect
                 }
                 else if (active_text == 2)
                 {
-                    TextPointer tpStartTextBox = Rtxt_本文.Document.ContentStart;
-                    int iCaretIndex = tpStartTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
+                    TextPointer tpEndTextBox = Rtxt_本文.Document.ContentEnd;
+                    int iCaretIndex = tpEndTextBox.GetOffsetToPosition(Rtxt_本文.CaretPosition);
                     Rtxt_本文.CaretPosition.InsertTextInRun(textToInsert);
-                    Rtxt_本文.CaretPosition = tpStartTextBox.GetPositionAtOffset(iCaretIndex + textToInsert.Length);
+                    Rtxt_本文.CaretPosition = tpEndTextBox.GetPositionAtOffset(iCaretIndex);
                     Rtxt_本文.Focus();
                 }
 

@@ -332,7 +332,7 @@ namespace WpfSmartConnect
 
                 logger.Debug("プログラム更新チェック処理");
 
-                AutoUpdaterDotNET.AutoUpdater.Start("http://vendor.example/update_sw/CTI_SmartConnectService/autoupdate.xml" + send_mess);
+                AutoUpdaterDotNET.AutoUpdater.Start("https://vendor.example/update_sw/CTI_SmartConnectService/autoupdate.xml" + send_mess);
 
                 // ログイン画面表示
                 Frm_ログイン dlg = new Frm_ログイン();
@@ -428,6 +428,7 @@ namespace WpfSmartConnect
                                 {
                                     if (_client.State != CommunicationState.Opened)
                                     {
+                                        _client.Abort();
                                         _client = new DuplexServiceClient(new InstanceContext(this));
                                         _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
                                         _client.Open();
@@ -928,6 +929,7 @@ namespace WpfSmartConnect
                 {
                     if (_client.State != CommunicationState.Opened)
                     {
+                        _client.Abort();
                         _client = new DuplexServiceClient(new InstanceContext(this));
                         _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
                         _client.Open();
@@ -1255,6 +1257,7 @@ namespace WpfSmartConnect
                         {
                             if (_client.State != CommunicationState.Opened)
                             {
+                                _client.Abort();
                                 _client = new DuplexServiceClient(new InstanceContext(this));
                                 _client.Endpoint.Address = new EndpointAddress("http://" + settings.SvrAddr + ":55963/CTI_SmartConnectService/DuplexService/");
                                 _client.Open();

@@ -338,9 +338,9 @@ namespace WpfSmartConnect
                     return;
                 }
                 Txt_InsertText = this.ChkListBox.SelectedItem.ToString();
-                // SelectedIndex is -1 when no row is selected. In that case no value is written,
+                // The index is -1 when no row is selected. In that case no value is written,
                 // but the grid is still refreshed.
-                int index = dg_ichiran.SelectedIndex;
+                int index = ((着信記録一覧)dg_ichiran.DataContext).d_着信記録.IndexOf(dg_ichiran.SelectedItem as 着信記録);
                 if (index >= 0)
                 {
                     // The drawer title set by the button that opened it decides which field
