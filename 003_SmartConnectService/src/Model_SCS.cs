@@ -21,11 +21,11 @@ namespace SmartConnectService
             connStringPath =common+ @"\EVNENIA.JP\光CTIスマートコネクトサービス\cti_scs.db";
         }
         /// <summary>
-        /// Passing false leaves the connection owned by EF's caller side; the context does not
-        /// dispose this SQLiteConnection when it is disposed.
+        /// Passing true hands this inline SQLiteConnection to the context, which disposes it along
+        /// with itself.
         /// </summary>
         public Model_SCS()
-            : base(new SQLiteConnection("DATA Source=" + connStringPath), false)
+            : base(new SQLiteConnection("DATA Source=" + connStringPath), true)
         {
         }
 

@@ -30,6 +30,7 @@ namespace SmartConnectService
             // service.
             sc.ServiceName = "CTI_SmartConnectService";
             sc.Start();
+            sc.Close();
         }
     }
 }

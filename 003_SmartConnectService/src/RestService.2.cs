@@ -92,7 +92,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
         public string 着信時コマンド呼出(long no, string json, string del_json)
@@ -172,7 +172,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -253,7 +253,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
         public string 通知先メールアドレス(long no, string json, string del_json)
@@ -333,7 +333,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
         public string 電話番号検索サイト(long no, string json, string del_json)
@@ -413,7 +413,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
         public string メッセージ定義_メール用(long no, string json)
@@ -469,7 +469,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
     }

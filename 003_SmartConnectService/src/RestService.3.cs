@@ -61,7 +61,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -109,7 +109,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -157,7 +157,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -243,7 +243,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -291,7 +291,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -362,7 +362,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
 
@@ -410,7 +410,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
             }
         }
     }

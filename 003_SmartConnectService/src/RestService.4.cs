@@ -84,7 +84,7 @@ namespace SmartConnectService
             {
                 logger.Error(er.Message);
                 // Every failure comes back as a False result carrying the exception message.
-                return "{\"result\":\"False\",\"msg\":\"" + er.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(er.Message) + "}";
             }
         }
     }

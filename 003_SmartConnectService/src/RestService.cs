@@ -59,7 +59,7 @@ namespace SmartConnectService
                                         }
                                         catch
                                         {
-
+                                            throw;
                                         }
                                     }
 
@@ -113,7 +113,7 @@ namespace SmartConnectService
                                     _from3 = from[3] ?? "";
                                     _from4 = from[4] ?? "";
                                 }
-                                if (from.Length == 6)
+                                if (from.Length >= 6)
                                 {
                                     _from0 = from[0] ?? "";
                                     _from1 = from[1] ?? "";
@@ -1077,7 +1077,7 @@ namespace SmartConnectService
             catch (Exception e0)
             {
                 logger.Error(e0.Message);
-                data = "{\"result\":\"False\",\"msg\":\"" + e0.Message + "\"}";
+                data = "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e0.Message) + "}";
                 return data;
             }
 

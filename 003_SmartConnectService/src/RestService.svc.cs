@@ -91,7 +91,7 @@ namespace SmartConnectService
             catch (Exception e)
             {
                 logger.Error(e.Message);
-                return "{\"result\":\"False\",\"msg\":\""+e.Message+"\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e.Message) + "}";
             }
         }
         #endregion
@@ -179,7 +179,7 @@ namespace SmartConnectService
             catch (Exception e)
             {
                 logger.Error(e.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + e.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e.Message) + "}";
             }
         }
        #endregion
@@ -212,7 +212,7 @@ namespace SmartConnectService
             catch (Exception e)
             {
                 logger.Error(e.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + e.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e.Message) + "}";
             }
         }
 
@@ -289,7 +289,7 @@ namespace SmartConnectService
             catch (Exception e)
             {
                 logger.Error(e.Message);
-                return "{\"result\":\"False\",\"msg\":\"" + e.Message + "\"}";
+                return "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e.Message) + "}";
             }
         }
         #endregion

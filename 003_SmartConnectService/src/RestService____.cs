@@ -46,7 +46,7 @@ namespace SmartConnectService
                 // JSON object with the same result/msg keys as Response, so clients can read both
                 // outcomes the same way.
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -68,7 +68,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -205,7 +205,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_SIP_ServerConnection_value(string value)
@@ -221,7 +221,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -338,7 +338,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_ConnectedClient_value(string value)
@@ -352,7 +352,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -372,7 +372,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_CustomerAddress_value(string value)
@@ -388,7 +388,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -507,7 +507,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -525,7 +525,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -578,7 +578,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -635,7 +635,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_IncomingCall_URL_value(string value)
@@ -651,7 +651,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -767,7 +767,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_IncomingCall_Command_value(string value)
@@ -783,7 +783,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -901,7 +901,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_Notification_LINE_AccessToken_value(string value)
@@ -919,7 +919,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -1036,7 +1036,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public  Stream  GET_Notification_Email_Address_value(string value)
@@ -1052,7 +1052,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -1173,7 +1173,7 @@ namespace SmartConnectService
             catch(Exception ex)
             {
                 logger.Error(ex.Message);
-                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
     }

@@ -46,7 +46,7 @@ namespace SmartConnectService
                 // The error body is built by string joining, not by a serializer. The exception
                 // message goes between the quotes as it is, and the shape matches the result/msg
                 // pair that Response carries.
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -192,7 +192,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -212,7 +212,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -304,7 +304,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_MessDef_Line_value(string value)
@@ -320,7 +320,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -412,7 +412,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_MessDef_Toast_value(string value)
@@ -428,7 +428,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -519,7 +519,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_Mail_Account_value(string value)
@@ -535,7 +535,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -629,7 +629,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_Online_Activation_value(string value)
@@ -645,7 +645,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -768,7 +768,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_DataBackup_value(string value)
@@ -784,7 +784,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -876,7 +876,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_UserManagement_value(string value)
@@ -892,7 +892,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -1014,7 +1014,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_Output_CSV_value(string value)
@@ -1030,7 +1030,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>
@@ -1122,7 +1122,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         public Stream GET_Output_EXCEL_value(string value)
@@ -1138,7 +1138,7 @@ namespace SmartConnectService
             catch (Exception ex)
             {
                 logger.Error(ex.Message);
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":\"" + ex.Message + "\"}"));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes("{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}"));
             }
         }
         /// <summary>

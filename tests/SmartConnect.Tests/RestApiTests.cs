@@ -150,6 +150,17 @@ namespace SmartConnect.Tests
             AssertFalse((JObject)service.Get("ReceivedCall-Record/abc"));
             AssertFalse((JObject)service.Get("ReceivedCall-Record/x/true/0/null"));
             AssertFalse(service.Send("PUT", "ReceivedCall-Record/" + b.ID, "{}"));
+
+            // a save that the database refuses is answered as a failure
+            RunningService.WithDatabase(db => db.Database.ExecuteSqlCommand("CREATE TRIGGER 更新拒否 BEFORE UPDATE ON 着信記録 BEGIN SELECT RAISE(ABORT, 'refused'); END"));
+            try
+            {
+                AssertFalse(service.Send("PUT", "ReceivedCall-Record/" + b.ID, "{\"ステータス\":\"未対応\"}"));
+            }
+            finally
+            {
+                RunningService.WithDatabase(db => db.Database.ExecuteSqlCommand("DROP TRIGGER 更新拒否"));
+            }
         }
 
         static void AssertFalse(JObject answer)
