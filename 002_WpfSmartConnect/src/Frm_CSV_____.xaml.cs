@@ -704,7 +704,7 @@ namespace WpfSmartConnect
                     sheetメールアカウント[0, 15] = "同期オプション";
                     sheetメールアカウント[0, 16] = "同期間隔";
                     // With no record loaded, the CSV still gets written with only the header row.
-                    if (d_メールアカウント.Count > 0)
+                    if (d_メールアカウント?.Count > 0)
                     {
                         sheetメールアカウント.SetRangeDataFormat(string.Format("A{0}", rメールアカウント + 1), CellDataFormatFlag.Text);
                         sheetメールアカウント.SetRangeDataFormat(string.Format("B{0}", rメールアカウント + 1), CellDataFormatFlag.Text);
@@ -891,7 +891,7 @@ namespace WpfSmartConnect
                     sheetメッセージ定義_メール用[0, 1] = "メッセージ";
                     sheetメッセージ定義_メール用[0, 2] = "本文テキストフォーマット";
                     // Only element 0 is exported, and an empty list gives a header-only file.
-                    if (d_メッセージ定義_メール用.Count > 0)
+                    if (d_メッセージ定義_メール用?.Count > 0)
                     {
                         sheetメッセージ定義_メール用.SetRangeDataFormat(string.Format("A{0}", rメッセージ定義_メール用 + 1), CellDataFormatFlag.Text);
                         sheetメッセージ定義_メール用.SetRangeDataFormat(string.Format("B{0}", rメッセージ定義_メール用 + 1), CellDataFormatFlag.Text);
@@ -918,7 +918,7 @@ namespace WpfSmartConnect
                     // This sheet has a single column. Row 1 is filled from the メッセージ field of the
                     // first record.
                     sheetメッセージ定義_LINE用[0, 0] = "メッセージ";
-                    if (d_メッセージ定義_LINE用.Count > 0)
+                    if (d_メッセージ定義_LINE用?.Count > 0)
                     {
                         sheetメッセージ定義_LINE用.SetRangeDataFormat(string.Format("A{0}", rメッセージ定義_LINE用 + 1), CellDataFormatFlag.Text);
                         sheetメッセージ定義_LINE用[rメッセージ定義_LINE用, 0] = d_メッセージ定義_LINE用[0].メッセージ == null ? "" : d_メッセージ定義_LINE用[0].メッセージ;
@@ -942,7 +942,7 @@ namespace WpfSmartConnect
                     sheetメッセージ定義_トースト用[0, 0] = "タイトル";
                     sheetメッセージ定義_トースト用[0, 1] = "メッセージ";
                     // Two columns: タイトル, then メッセージ, both from element 0.
-                    if (d_メッセージ定義_トースト用.Count > 0)
+                    if (d_メッセージ定義_トースト用?.Count > 0)
                     {
                         sheetメッセージ定義_トースト用.SetRangeDataFormat(string.Format("A{0}", rメッセージ定義_トースト用 + 1), CellDataFormatFlag.Text);
                         sheetメッセージ定義_トースト用.SetRangeDataFormat(string.Format("B{0}", rメッセージ定義_トースト用 + 1), CellDataFormatFlag.Text);
@@ -1100,7 +1100,7 @@ namespace WpfSmartConnect
                     sheetデータバックアップ[0, 2] = "自動バックアップ先フォルダパス";
                     sheetデータバックアップ[0, 3] = "バックアップ曜日";
                     sheetデータバックアップ[0, 4] = "バックアップ開始時刻";
-                    if (d_データバックアップ.Count > 0)
+                    if (d_データバックアップ?.Count > 0)
                     {
                         sheetデータバックアップ.SetRangeDataFormat(string.Format("A{0}", rデータバックアップ + 1), CellDataFormatFlag.Text);
                         sheetデータバックアップ.SetRangeDataFormat(string.Format("B{0}", rデータバックアップ + 1), CellDataFormatFlag.Text);

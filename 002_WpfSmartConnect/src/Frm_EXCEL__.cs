@@ -650,7 +650,7 @@ namespace WpfSmartConnect
                     shtD1[0, 16] = "同期間隔";
 
                     // リスト行数確認
-                    if (d_メールアカウント.Count > 0)
+                    if (d_メールアカウント?.Count > 0)
                     {
                         // 列のデータ型を再指定
                         shtD1.SetRangeDataFormat("A" + (rowD1 + 1).ToString(), unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);
@@ -884,7 +884,7 @@ namespace WpfSmartConnect
                     shtH1["C1"] = "本文テキストフォーマット";
 
                     // リスト行数確認
-                    if (d_メッセージ定義_メール用.Count > 0)
+                    if (d_メッセージ定義_メール用?.Count > 0)
                     {
                         // 列のデータ型を再指定
                         shtH1.SetRangeDataFormat("A" + (rowH1 + 1).ToString(), unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);
@@ -921,7 +921,7 @@ namespace WpfSmartConnect
                     shtI1["A1"] = "メッセージ";
 
                     // リスト行数確認
-                    if (d_メッセージ定義_LINE用.Count > 0)
+                    if (d_メッセージ定義_LINE用?.Count > 0)
                     {
                         // 列のデータ型を再指定
                         shtI1.SetRangeDataFormat("A" + (rowI1 + 1).ToString(), unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);
@@ -956,7 +956,7 @@ namespace WpfSmartConnect
                     shtJ1["B1"] = "メッセージ";
 
                     // リスト行数確認
-                    if (d_メッセージ定義_トースト用.Count > 0)
+                    if (d_メッセージ定義_トースト用?.Count > 0)
                     {
                         // 列のデータ型を再指定
                         shtJ1.SetRangeDataFormat("A" + (rowJ1 + 1).ToString(), unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);
@@ -1168,7 +1168,7 @@ namespace WpfSmartConnect
                     shtN2[0, 4] = "バックアップ開始時刻";
 
                     // リスト行数確認
-                    if (d_データバックアップ.Count > 0)
+                    if (d_データバックアップ?.Count > 0)
                     {
                         // 列のデータ型を再指定
                         shtN2.SetRangeDataFormat("A" + (rowN2 + 1).ToString(), unvell.ReoGrid.DataFormat.CellDataFormatFlag.Text, null);

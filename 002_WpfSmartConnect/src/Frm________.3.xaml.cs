@@ -318,8 +318,9 @@ namespace WpfSmartConnect
 
 				//CSVファイルを開く
 				string csvFileName = file_name;
-				// Code page 932 is Shift_JIS, the encoding the exporting software writes.
-				TextFieldParser tfp = new TextFieldParser(
+				// Code page 932 is Shift_JIS, the encoding the exporting software writes. The
+				// parser is also disposed when a read throws.
+				using TextFieldParser tfp = new TextFieldParser(
 					 csvFileName, System.Text.Encoding.GetEncoding(932));
 				//フィールドが文字で区切られているとする
 				tfp.TextFieldType = FieldType.Delimited;

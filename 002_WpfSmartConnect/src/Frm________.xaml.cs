@@ -84,6 +84,7 @@ namespace WpfSmartConnect
                             ImageConverter converter = new ImageConverter();
                             System.Drawing.Image img = (System.Drawing.Image)converter.ConvertFrom(img_byte);
                             img.Save(stream, ImageFormat.Bmp);
+                            img.Dispose();
                             stream.Seek(0, SeekOrigin.Begin);
                             Img_顔写真イメージ.Source = BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                         }
@@ -342,9 +343,10 @@ namespace WpfSmartConnect
                     {
                         ImageConverter converter = new ImageConverter();
                         // Image.FromFile keeps the chosen file open as long as the returned image
-                        // lives.
+                        // lives, so it is disposed once saved.
                         System.Drawing.Image img = System.Drawing.Image.FromFile(dlg.FileName);
                         img.Save(stream, ImageFormat.Bmp);
+                        img.Dispose();
                         stream.Seek(0, SeekOrigin.Begin);
                         Img_顔写真イメージ.Source = BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                         // The photo is stored as the BMP encoding, not the picked file's original

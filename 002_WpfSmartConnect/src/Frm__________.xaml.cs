@@ -309,11 +309,12 @@ namespace WpfSmartConnect
                                         "既にファイルが存在しています。\r\n上書きしてもよろしいですか？", MessageDialogStyle.AffirmativeAndNegative);
 
                                     // Declining the overwrite returns early, so the cursor must be
-                                    // reset here. The client is left open on this path because the
-                                    // cleanup after the if block is skipped.
+                                    // reset and the client closed here, as the cleanup after the if
+                                    // block is skipped.
                                     if (kakunin != MessageDialogResult.Affirmative)
                                     {
                                         this.Cursor = Cursors.Arrow;
+                                        if (_client != null) { _client.Close(); _client = null; }
                                         return;
                                     }
                                 }
@@ -322,11 +323,11 @@ namespace WpfSmartConnect
                                 Stream stm = _client.GetStream("cti_scs.db");
 
                                 // ダウンロード
-                                DownloadFileTo(stm, _manual_backup_path);
+                                bool _saved = DownloadFileTo(stm, _manual_backup_path);
                                 stm.Close();
                                 stm.Dispose();
 
-                                this.Close();
+                                if (_saved) this.Close();
                             }
                             else
                             {
@@ -399,8 +400,9 @@ namespace WpfSmartConnect
         //    引数
         //    stm: データストリーム
         //    fileName: 保存先
+        //    戻り値: 書けたとき true
         //---------------------------------------------------------------------
-        public void DownloadFileTo(Stream stm, string fileName)
+        public bool DownloadFileTo(Stream stm, string fileName)
         {
             try
             {
@@ -418,12 +420,14 @@ namespace WpfSmartConnect
                         fs.Write(buffer, 0, readSize);
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
-                // Errors are shown here and not rethrown, so the caller goes on to close the
-                // stream and the window even when the file was not written.
+                // Errors are shown here and not rethrown; the caller still closes the stream but
+                // keeps the window open when the file was not written.
                 Logs_MessageBox.Show(ex.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 

@@ -546,11 +546,11 @@ namespace WpfSmartConnect
                 if (Environment.Is64BitOperatingSystem == true)
                 {
                     // 64bit OS
-                    RegistryKey rk = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64);
+                    using RegistryKey rk = RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64);
 
                     string subPath1 = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
-                    RegistryKey uninstkey1 = rk.OpenSubKey(subPath1, false);
+                    using RegistryKey uninstkey1 = rk.OpenSubKey(subPath1, false);
                     if (uninstkey1 != null)
                     {
                         foreach (string keyName in uninstkey1.GetSubKeyNames())
@@ -585,7 +585,7 @@ namespace WpfSmartConnect
 
                     string subPath2 = @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall";
 
-                    RegistryKey uninstkey2 = rk.OpenSubKey(subPath2, false);
+                    using RegistryKey uninstkey2 = rk.OpenSubKey(subPath2, false);
                     if (uninstkey2 != null)
                     {
                         foreach (string keyName in uninstkey2.GetSubKeyNames())
@@ -626,7 +626,7 @@ namespace WpfSmartConnect
 
                     string subPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
-                    RegistryKey uninstkey = Registry.LocalMachine.OpenSubKey(subPath, false);
+                    using RegistryKey uninstkey = Registry.LocalMachine.OpenSubKey(subPath, false);
                     if (uninstkey != null)
                     {
                         foreach (string keyName in uninstkey.GetSubKeyNames())
@@ -1589,7 +1589,7 @@ namespace WpfSmartConnect
 
                         if (string.IsNullOrEmpty(cmd) == false)
                         { 
-                            Process _proc = new Process();
+                            using Process _proc = new Process();
                             _proc.StartInfo.FileName = System.Environment.GetEnvironmentVariable("ComSpec");
                             _proc.StartInfo.UseShellExecute = false;
                             _proc.StartInfo.CreateNoWindow = true;
