@@ -3,9 +3,9 @@
  * message templates, lines and notification targets, URL and command actions on incoming calls,
  * the call log, connected clients, the customer address book and activation records. Entity
  * Framework maps each class to a table and each public property to a column. Nearly every text
- * column carries StringLength(2147483647), which is int.MaxValue and so sets no practical length
- * limit. Columns such as ポート番号, 有効 and 着信日時 are typed as string, so any parsing or comparison is
- * left to the code that reads them.
+ * column carries StringLength(int.MaxValue), which sets no practical length limit.
+ * Columns such as ポート番号, 有効 and 着信日時 are typed as string, so any parsing or comparison
+ * is left to the code that reads them.
  */
 namespace SmartConnectService
 {
@@ -23,41 +23,41 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string レジスト { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 状態 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 接続先名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string アドレスまたはドメイン { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string ダイジェスト認証 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string ユーザーID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string パスワード { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 内線番号 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string ポート番号 { get; set; }
 
         /// <summary>
         /// 最終マイグレーション日時 and データ更新日時 are plain strings, so sorting or comparing them only works if
         /// every writer uses the same format.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 最終マイグレーション日時 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string データ更新日時 { get; set; }
     }
 
@@ -70,7 +70,7 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string メッセージ { get; set; }
     }
 
@@ -82,13 +82,13 @@ namespace SmartConnectService
         /// <summary>
         /// 件名, メッセージ and 本文テキストフォーマット are free text; the class places no constraint on any of them.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 件名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string メッセージ { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 本文テキストフォーマット { get; set; }
     }
 
@@ -107,16 +107,16 @@ namespace SmartConnectService
         /// 着信TEL, 代表TEL and 代理内線番号 are text, so matching them against a call's number depends on
         /// both sides being written in the same format.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 着信TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 代表TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 種別 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 代理内線番号 { get; set; }
     }
 
@@ -129,13 +129,13 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string セッションID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string クライアント名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 接続開始日時 { get; set; }
     }
 
@@ -148,20 +148,20 @@ namespace SmartConnectService
         /// 有効 is a string rather than a bool, so the code that reads the row decides which values
         /// count as enabled.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 有効 { get; set; }
 
         /// <summary>
         /// Nothing here enforces uniqueness, so several rows can share the same 着信TEL and 相手TEL and
         /// all match the same call.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 着信TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 相手TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 呼出URL { get; set; }
     }
 
@@ -174,16 +174,16 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 有効 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 着信TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 相手TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 呼出コマンド { get; set; }
     }
 
@@ -197,16 +197,16 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 着信日時 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 着信TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 相手TEL { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 種別 { get; set; }
 
         /// <summary>
@@ -215,22 +215,22 @@ namespace SmartConnectService
         /// </summary>
         public long 顧客ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 顧客名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 担当者名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 件名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 内容 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string ステータス { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 通知アクション { get; set; }
     }
 
@@ -243,55 +243,55 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string アカウント名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string パスワード { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 送信者名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 受信方式 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 受信メールサーバーアドレス { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 送信メールサーバーアドレス { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 受信メールサーバーポート番号 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 送信メールサーバーポート番号 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 受信メールにSSLを使う { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 送信メールにSSLを使う { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 送信サーバーは認証が必要 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 受信時と同じ認証を使う { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string SMTP認証_送信ユーザー名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string SMTP認証_送信パスワード { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 同期オプション { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 同期間隔 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string IMAP用別アカウント名 { get; set; }
     }
 
@@ -304,16 +304,16 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 有効 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string アクセストークン { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 対象回線No { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 対象顧客ID { get; set; }
     }
 
@@ -325,19 +325,19 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 有効 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string メールアドレス { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 文字コード { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 対象回線No { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 対象顧客ID { get; set; }
     }
 
@@ -349,13 +349,13 @@ namespace SmartConnectService
         /// </summary>
         public long ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 有効 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string サイト名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string URL { get; set; }
     }
 
@@ -369,84 +369,84 @@ namespace SmartConnectService
         [Key]
         public long 顧客ID { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 会社名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 会社名ふりがな { get; set; }
 
         /// <summary>
         /// Six number columns (電話1 to 電話3, FAX, 携帯電話, IP電話) are free text, so a lookup by caller
         /// number has to check each of them in whatever format was stored.
         /// </summary>
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 電話1 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 電話2 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 電話3 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string FAX { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 携帯電話 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string IP電話 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 担当者名 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 担当者名ふりがな { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 生年月日 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 性別 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 部署 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 役職 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 電子メール1 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 電子メール2 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string URL { get; set; }
 
         /// <summary>
         /// MaxLength is used here because the property is a byte array. As an ordinary scalar
         /// property, the image is loaded whenever the entity is read.
         /// </summary>
-        [MaxLength(2147483647)]
+        [MaxLength(int.MaxValue)]
         public byte[] 顔写真イメージ { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 郵便番号 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 住所1 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 住所2 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 連絡先 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string 連絡方法 { get; set; }
 
-        [StringLength(2147483647)]
+        [StringLength(int.MaxValue)]
         public string メモ { get; set; }
     }
 

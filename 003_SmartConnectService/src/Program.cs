@@ -31,9 +31,7 @@ namespace SmartConnectService
         /// </summary>
         static void Main(string[] args)
         {
-            Service service = new Service();
-            ServiceBase[] ServicesToRun;
-            ServicesToRun = new ServiceBase[]
+            ServiceBase[] ServicesToRun = new ServiceBase[]
             {
                 new Service()
             };

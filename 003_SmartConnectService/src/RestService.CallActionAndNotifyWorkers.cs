@@ -37,10 +37,10 @@ namespace SmartConnectService
                                 ObservableCollection<着信時URL呼出> items = JsonConvert.DeserializeObject<ObservableCollection<着信時URL呼出>>(json);
                                 foreach (var obj in items)
                                 {
-                                    var com = (from x in context.着信時URL呼出.AsNoTracking()
+                                    var existing = (from x in context.着信時URL呼出.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com == null)
+                                    if (existing == null)
                                     {
                                         context.着信時URL呼出.Add(obj);
                                         context.SaveChanges();
@@ -59,10 +59,10 @@ namespace SmartConnectService
                                 ObservableCollection<着信時URL呼出> del_items = JsonConvert.DeserializeObject<ObservableCollection<着信時URL呼出>>(del_json);
                                 foreach (var obj in del_items)
                                 {
-                                    var com = (from x in context.着信時URL呼出.AsNoTracking()
+                                    var existing = (from x in context.着信時URL呼出.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com != null)
+                                    if (existing != null)
                                     {
                                         context.着信時URL呼出.Attach(obj);
                                         context.着信時URL呼出.Remove(obj);
@@ -117,10 +117,10 @@ namespace SmartConnectService
                                 ObservableCollection<着信時コマンド呼出> items = JsonConvert.DeserializeObject<ObservableCollection<着信時コマンド呼出>>(json);
                                 foreach (var obj in items)
                                 {
-                                    var com = (from x in context.着信時コマンド呼出.AsNoTracking()
+                                    var existing = (from x in context.着信時コマンド呼出.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com == null)
+                                    if (existing == null)
                                     {
                                         context.着信時コマンド呼出.Add(obj);
                                         context.SaveChanges();
@@ -139,10 +139,10 @@ namespace SmartConnectService
                                 ObservableCollection<着信時コマンド呼出> del_items = JsonConvert.DeserializeObject<ObservableCollection<着信時コマンド呼出>>(del_json);
                                 foreach (var obj in del_items)
                                 {
-                                    var com = (from x in context.着信時コマンド呼出.AsNoTracking()
+                                    var existing = (from x in context.着信時コマンド呼出.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com != null)
+                                    if (existing != null)
                                     {
                                         context.着信時コマンド呼出.Attach(obj);
                                         context.着信時コマンド呼出.Remove(obj);
@@ -198,10 +198,10 @@ namespace SmartConnectService
                                 ObservableCollection<通知先LINEアクセストークン> items = JsonConvert.DeserializeObject<ObservableCollection<通知先LINEアクセストークン>>(json);
                                 foreach (var obj in items)
                                 {
-                                    var com = (from x in context.通知先LINEアクセストークン.AsNoTracking()
+                                    var existing = (from x in context.通知先LINEアクセストークン.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com == null)
+                                    if (existing == null)
                                     {
                                         context.通知先LINEアクセストークン.Add(obj);
                                         context.SaveChanges();
@@ -220,10 +220,10 @@ namespace SmartConnectService
                                 ObservableCollection<通知先LINEアクセストークン> del_items = JsonConvert.DeserializeObject<ObservableCollection<通知先LINEアクセストークン>>(del_json);
                                 foreach (var obj in del_items)
                                 {
-                                    var com = (from x in context.通知先LINEアクセストークン.AsNoTracking()
+                                    var existing = (from x in context.通知先LINEアクセストークン.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com != null)
+                                    if (existing != null)
                                     {
                                         context.通知先LINEアクセストークン.Attach(obj);
                                         context.通知先LINEアクセストークン.Remove(obj);
@@ -278,10 +278,10 @@ namespace SmartConnectService
                                 ObservableCollection<通知先メールアドレス> items = JsonConvert.DeserializeObject<ObservableCollection<通知先メールアドレス>>(json);
                                 foreach (var obj in items)
                                 {
-                                    var com = (from x in context.通知先メールアドレス.AsNoTracking()
+                                    var existing = (from x in context.通知先メールアドレス.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com == null)
+                                    if (existing == null)
                                     {
                                         context.通知先メールアドレス.Add(obj);
                                         context.SaveChanges();
@@ -300,10 +300,10 @@ namespace SmartConnectService
                                 ObservableCollection<通知先メールアドレス> del_items = JsonConvert.DeserializeObject<ObservableCollection<通知先メールアドレス>>(del_json);
                                 foreach (var obj in del_items)
                                 {
-                                    var com = (from x in context.通知先メールアドレス.AsNoTracking()
+                                    var existing = (from x in context.通知先メールアドレス.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com != null)
+                                    if (existing != null)
                                     {
                                         context.通知先メールアドレス.Attach(obj);
                                         context.通知先メールアドレス.Remove(obj);
@@ -358,10 +358,10 @@ namespace SmartConnectService
                                 ObservableCollection<電話番号検索サイト> items = JsonConvert.DeserializeObject<ObservableCollection<電話番号検索サイト>>(json);
                                 foreach (var obj in items)
                                 {
-                                    var com = (from x in context.電話番号検索サイト.AsNoTracking()
+                                    var existing = (from x in context.電話番号検索サイト.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com == null)
+                                    if (existing == null)
                                     {
                                         context.電話番号検索サイト.Add(obj);
                                         context.SaveChanges();
@@ -380,10 +380,10 @@ namespace SmartConnectService
                                 ObservableCollection<電話番号検索サイト> del_items = JsonConvert.DeserializeObject<ObservableCollection<電話番号検索サイト>>(del_json);
                                 foreach (var obj in del_items)
                                 {
-                                    var com = (from x in context.電話番号検索サイト.AsNoTracking()
+                                    var existing = (from x in context.電話番号検索サイト.AsNoTracking()
                                                where x.ID == obj.ID
                                                select x).FirstOrDefault();
-                                    if (com != null)
+                                    if (existing != null)
                                     {
                                         context.電話番号検索サイト.Attach(obj);
                                         context.電話番号検索サイト.Remove(obj);
@@ -434,10 +434,10 @@ namespace SmartConnectService
                         if (!string.IsNullOrEmpty(json))
                         {
                             ObservableCollection<メッセージ定義_メール用> items = JsonConvert.DeserializeObject<ObservableCollection<メッセージ定義_メール用>>(json);
-                            var com = (from x in context.メッセージ定義_メール用.AsNoTracking()
+                            var existing = (from x in context.メッセージ定義_メール用.AsNoTracking()
                                        where x.ID == 1
                                        select x).FirstOrDefault();
-                            if (com == null)
+                            if (existing == null)
                             {
                                 context.メッセージ定義_メール用.Add(items[0]);
                                 context.SaveChanges();

@@ -38,24 +38,24 @@ namespace SmartConnectService
                         if (!String.IsNullOrEmpty(json))//データある場合
                         {
                             //Json→EXCELデータ出力
-                            var ce = JsonConvert.DeserializeObject<ObservableCollection<EXCELデータ出力>>(json);
+                            var rows = JsonConvert.DeserializeObject<ObservableCollection<EXCELデータ出力>>(json);
                             // Only the presence of the row with ID 1 decides between insert and
                             // update, and only the first element of the posted array is ever
                             // saved.
-                            var ex = context.EXCELデータ出力.AsNoTracking().Where(x => x.ID == 1).FirstOrDefault();
-                            if (ex == null)
+                            var existing = context.EXCELデータ出力.AsNoTracking().Where(x => x.ID == 1).FirstOrDefault();
+                            if (existing == null)
                             {
-                                // An empty array makes ce[0] throw, and the catch returns that as
+                                // An empty array makes rows[0] throw, and the catch returns that as
                                 // a False result.
-                                context.EXCELデータ出力.Add(ce[0]);
+                                context.EXCELデータ出力.Add(rows[0]);
                                 context.SaveChanges();
                             }
                             else
                             {
-                                context.EXCELデータ出力.Attach(ce[0]);
+                                context.EXCELデータ出力.Attach(rows[0]);
                                 // Marking the entity Modified writes every column, so fields left
                                 // out of the JSON overwrite stored values with defaults.
-                                context.Entry(ce[0]).State = System.Data.Entity.EntityState.Modified;
+                                context.Entry(rows[0]).State = System.Data.Entity.EntityState.Modified;
                                 context.SaveChanges();
                             }
                             return "{\"result\":\"True\",\"msg\":\"正常終了\"}";
@@ -65,16 +65,16 @@ namespace SmartConnectService
                             if (no < 0)
                             {
                                 //全データ読込EXCELデータ出力
-                                var ce = context.EXCELデータ出力.AsNoTracking().Select(x => x).OrderBy(x => x.ID);
+                                var rows = context.EXCELデータ出力.AsNoTracking().Select(x => x).OrderBy(x => x.ID);
                                 // Serialising enumerates the query, so it must run while the
                                 // context and connection are still open.
-                                return JsonConvert.SerializeObject(ce, Formatting.None);
+                                return JsonConvert.SerializeObject(rows, Formatting.None);
                             }
                             else
                             {
                                 //Idデータ読込EXCELデータ出力
-                                var ce = context.EXCELデータ出力.AsNoTracking().Where(x => x.ID == no).Select(x => x).OrderBy(x => x.ID);
-                                return JsonConvert.SerializeObject(ce, Formatting.None);
+                                var rows = context.EXCELデータ出力.AsNoTracking().Where(x => x.ID == no).Select(x => x).OrderBy(x => x.ID);
+                                return JsonConvert.SerializeObject(rows, Formatting.None);
                             }
                         }
                     }

@@ -29,18 +29,18 @@ namespace SmartConnectService
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        var temps1 = JsonConvert.DeserializeObject<ObservableCollection<メッセージ定義_LINE用>>(json);
+                        var items = JsonConvert.DeserializeObject<ObservableCollection<メッセージ定義_LINE用>>(json);
 
                         var x = db.メッセージ定義_LINE用.AsNoTracking().Where(c => c.ID == 1).FirstOrDefault();
                         if (x == null)
                         {
-                            db.メッセージ定義_LINE用.Add(temps1[0]);
+                            db.メッセージ定義_LINE用.Add(items[0]);
                             db.SaveChanges();
                         }
                         else
                         {
-                            db.メッセージ定義_LINE用.Attach(temps1[0]);
-                            db.Entry(temps1[0]).State = EntityState.Modified;
+                            db.メッセージ定義_LINE用.Attach(items[0]);
+                            db.Entry(items[0]).State = EntityState.Modified;
                             db.SaveChanges();
                         }
 
@@ -77,18 +77,18 @@ namespace SmartConnectService
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        var temps1 = JsonConvert.DeserializeObject<ObservableCollection<メッセージ定義_トースト用>>(json);
+                        var items = JsonConvert.DeserializeObject<ObservableCollection<メッセージ定義_トースト用>>(json);
 
                         var x = db.メッセージ定義_トースト用.AsNoTracking().Where(c => c.ID == 1).FirstOrDefault();
                         if (x == null)
                         {
-                            db.メッセージ定義_トースト用.Add(temps1[0]);
+                            db.メッセージ定義_トースト用.Add(items[0]);
                             db.SaveChanges();
                         }
                         else
                         {
-                            db.メッセージ定義_トースト用.Attach(temps1[0]);
-                            db.Entry(temps1[0]).State = EntityState.Modified;
+                            db.メッセージ定義_トースト用.Attach(items[0]);
+                            db.Entry(items[0]).State = EntityState.Modified;
                             db.SaveChanges();
                         }
 
@@ -125,18 +125,18 @@ namespace SmartConnectService
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        var temps1 = JsonConvert.DeserializeObject<ObservableCollection<メールアカウント>>(json);
+                        var items = JsonConvert.DeserializeObject<ObservableCollection<メールアカウント>>(json);
 
                         var x = db.メールアカウント.AsNoTracking().Where(c => c.ID == 1).FirstOrDefault();
                         if (x == null)
                         {
-                            db.メールアカウント.Add(temps1[0]);
+                            db.メールアカウント.Add(items[0]);
                             db.SaveChanges();
                         }
                         else
                         {
-                            db.メールアカウント.Attach(temps1[0]);
-                            db.Entry(temps1[0]).State = EntityState.Modified;
+                            db.メールアカウント.Attach(items[0]);
+                            db.Entry(items[0]).State = EntityState.Modified;
                             db.SaveChanges();
                         }
 
@@ -259,18 +259,18 @@ namespace SmartConnectService
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        var temps1 = JsonConvert.DeserializeObject<ObservableCollection<データバックアップ>>(json);
+                        var items = JsonConvert.DeserializeObject<ObservableCollection<データバックアップ>>(json);
 
                         var x = db.データバックアップ.AsNoTracking().Where(c => c.ID == 1).FirstOrDefault();
                         if (x == null)
                         {
-                            db.データバックアップ.Add(temps1[0]);
+                            db.データバックアップ.Add(items[0]);
                             db.SaveChanges();
                         }
                         else
                         {
-                            db.データバックアップ.Attach(temps1[0]);
-                            db.Entry(temps1[0]).State = EntityState.Modified;
+                            db.データバックアップ.Attach(items[0]);
+                            db.Entry(items[0]).State = EntityState.Modified;
                             db.SaveChanges();
                         }
 
@@ -309,20 +309,20 @@ namespace SmartConnectService
                     {
                         if (json != "null" && json != "[]")
                         {
-                            var temps1 = JsonConvert.DeserializeObject<ObservableCollection<ユーザー管理>>(json);
+                            var items = JsonConvert.DeserializeObject<ObservableCollection<ユーザー管理>>(json);
 
-                            foreach (var told in temps1)
+                            foreach (var item in items)
                             {
-                                var x = db.ユーザー管理.AsNoTracking().Where(c => c.ID == told.ID).FirstOrDefault();
+                                var x = db.ユーザー管理.AsNoTracking().Where(c => c.ID == item.ID).FirstOrDefault();
                                 if (x == null)
                                 {
-                                    db.ユーザー管理.Add(told);
+                                    db.ユーザー管理.Add(item);
                                     db.SaveChanges();
                                 }
                                 else
                                 {
-                                    db.ユーザー管理.Attach(told);
-                                    db.Entry(told).State = EntityState.Modified;
+                                    db.ユーザー管理.Attach(item);
+                                    db.Entry(item).State = EntityState.Modified;
                                     db.SaveChanges();
                                 }
                             }
@@ -331,15 +331,15 @@ namespace SmartConnectService
                         // 一括削除時にも処理をする
                         if (del_json != "null" && del_json != "[]" && del_json != null)
                         {
-                            var temps1 = JsonConvert.DeserializeObject<ObservableCollection<ユーザー管理>>(del_json);
+                            var items = JsonConvert.DeserializeObject<ObservableCollection<ユーザー管理>>(del_json);
 
-                            foreach (var told in temps1)
+                            foreach (var item in items)
                             {
-                                var x = db.ユーザー管理.AsNoTracking().Where(c => c.ID == told.ID).FirstOrDefault();
+                                var x = db.ユーザー管理.AsNoTracking().Where(c => c.ID == item.ID).FirstOrDefault();
                                 if (x != null)
                                 {
-                                    db.ユーザー管理.Attach(told);
-                                    db.ユーザー管理.Remove(told);
+                                    db.ユーザー管理.Attach(item);
+                                    db.ユーザー管理.Remove(item);
                                     db.SaveChanges();
                                 }
                             }
@@ -378,18 +378,18 @@ namespace SmartConnectService
                 {
                     if (!string.IsNullOrEmpty(json))
                     {
-                        var temps1 = JsonConvert.DeserializeObject<ObservableCollection<CSVデータ出力>>(json);
+                        var items = JsonConvert.DeserializeObject<ObservableCollection<CSVデータ出力>>(json);
 
                         var x = db.CSVデータ出力.AsNoTracking().Where(c => c.ID == 1).FirstOrDefault();
                         if (x == null)
                         {
-                            db.CSVデータ出力.Add(temps1[0]);
+                            db.CSVデータ出力.Add(items[0]);
                             db.SaveChanges();
                         }
                         else
                         {
-                            db.CSVデータ出力.Attach(temps1[0]);
-                            db.Entry(temps1[0]).State = EntityState.Modified;
+                            db.CSVデータ出力.Attach(items[0]);
+                            db.Entry(items[0]).State = EntityState.Modified;
                             db.SaveChanges();
                         }
 

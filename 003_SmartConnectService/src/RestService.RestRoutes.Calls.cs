@@ -25,19 +25,18 @@ namespace SmartConnectService
     {
         /// <summary>
         /// Lists incoming lines by passing -1 as the selected line number; only this -1 separates
-        /// it from the _value variant. Null phone filters leave the selection unnarrowed at this
-        /// layer.
+        /// it from the _value variant. With no data or delete rows the helper only reads.
         /// </summary>
         public  Stream  GET_ContainmentLine()
         {
             try
             {
                 Int64 選択回線No = -1;
-                string 選択着信TEL = null;
-                string 選択代表TEL = null;
+                string データJSON = null;
+                string 削除JSON = null;
                 // The helper returns finished JSON text, which is sent as UTF-8 bytes unchanged,
                 // so the response body is whatever shape the helper produces.
-                string Json = this.収容回線(選択回線No, 選択着信TEL, 選択代表TEL);
+                string Json = this.収容回線(選択回線No, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -60,9 +59,9 @@ namespace SmartConnectService
                 // for values past Int64 range. Both end in the catch and come back as result
                 // "False" with the exception message.
                 Int64 選択回線No = Int64.Parse(value);
-                string 選択着信TEL = null;
-                string 選択代表TEL = null;
-                string Json = this.収容回線(選択回線No, 選択着信TEL, 選択代表TEL);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.収容回線(選択回線No, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -90,7 +89,7 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択回線No = -1L;
-                string 選択代表TEL = null;
+                string 削除JSON = null;
 
                 // The key is forced to 0 before serialising, so a line number sent by the client
                 // never reaches the creation data.
@@ -101,9 +100,9 @@ namespace SmartConnectService
                 // [{"回線No":0,...}], because the helper's data argument is passed as an array.
                 データJSON = "[" + データJSON + "]";
 
-                // Serialised data goes in the second argument, the slot that the list call fills
-                // with a phone filter; -1 marks no existing line as selected.
-                string Json = this.収容回線(選択回線No, データJSON, 選択代表TEL);
+                // Serialised data goes in the second argument, the slot that the list call leaves
+                // null; -1 marks no existing line as selected.
+                string Json = this.収容回線(選択回線No, データJSON, 削除JSON);
                 
                 // Reads the helper's JSON back into a Response. Keys the helper does not emit stay
                 // null on the returned object.
@@ -135,13 +134,13 @@ namespace SmartConnectService
                 // The path value wins over any 回線No in the body, because it is parsed here and
                 // written into req before serialising.
                 Int64 選択回線No = Int64.Parse(value);
-                string 選択代表TEL = null;
+                string 削除JSON = null;
                 req.回線No = 選択回線No;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.収容回線(選択回線No, データJSON, 選択代表TEL);
+                string Json = this.収容回線(選択回線No, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -197,9 +196,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = -1;
-                string 設定種別 = null;
-                string 試験相手ユーザー = null;
-                string Json = this.SIPサーバー接続設定(選択ID, 設定種別, 試験相手ユーザー);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -213,9 +212,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = Int64.Parse(value);
-                string 設定種別 = null;
-                string 試験相手ユーザー = null;
-                string Json = this.SIPサーバー接続設定(選択ID, 設定種別, 試験相手ユーザー);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -242,14 +241,14 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = -1L;
-                string 試験相手ユーザー = null;
+                string 削除JSON = null;
 
                 req.ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 試験相手ユーザー);
+                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -277,13 +276,13 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = Int64.Parse(value);
-                string 試験相手ユーザー = null;
+                string 削除JSON = null;
                 req.ID = 選択ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 試験相手ユーザー);
+                string Json = this.SIPサーバー接続設定(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -331,8 +330,8 @@ namespace SmartConnectService
         {
             try
             {
-                Int64 選択回線No = -1;
-                string Json = this.接続中クライアント(選択回線No);
+                Int64 選択ID = -1;
+                string Json = this.接続中クライアント(選択ID);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -345,8 +344,8 @@ namespace SmartConnectService
         {
             try
             {
-                Int64 選択回線No = Int64.Parse(value);
-                string Json = this.接続中クライアント(選択回線No);
+                Int64 選択ID = Int64.Parse(value);
+                string Json = this.接続中クライアント(選択ID);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -356,17 +355,17 @@ namespace SmartConnectService
             }
         }
         /// <summary>
-        /// Lists the whole customer address book, with -1 as customer ID and no e-mail or IP phone
-        /// filter.
+        /// Lists the whole customer address book, with -1 as customer ID and no data or delete
+        /// rows.
         /// </summary>
         public  Stream  GET_CustomerAddress()
         {
             try
             {
                 Int64 選択顧客ID = -1;
-                string 選択電子メール = null;
-                string 選択IP電話 = null;
-                string Json = this.顧客アドレス帳(選択顧客ID, 選択電子メール, 選択IP電話);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -380,9 +379,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択顧客ID = Int64.Parse(value);
-                string 選択電子メール = null;
-                string 選択IP電話 = null;
-                string Json = this.顧客アドレス帳(選択顧客ID, 選択電子メール, 選択IP電話);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -409,14 +408,14 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択顧客ID = -1L;
-                string 選択IP電話 = null;
+                string 削除JSON = null;
 
                 req.顧客ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 選択IP電話);
+                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -444,13 +443,13 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択顧客ID = Int64.Parse(value);
-                string 選択IP電話 = null;
+                string 削除JSON = null;
                 req.顧客ID = 選択顧客ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 選択IP電話);
+                string Json = this.顧客アドレス帳(選択顧客ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -493,15 +492,15 @@ namespace SmartConnectService
         }
         /// <summary>
         /// Lists incoming-call records with fixed defaults: up to 300 rows, descending order,
-        /// default ID 0, no send-state filter, no status filter.
+        /// customer ID 0, no caller-number filter, no rows to update.
         /// </summary>
         public  Stream  GET_ReceivedCall_Record()
         {
             try
             {
                 Int64 選択ID = -1;
-                string 選択ステータス = null;
-                string Json = this.着信記録(選択ID, 300, true, 0L, null, 選択ステータス);
+                string 更新JSON = null;
+                string Json = this.着信記録(選択ID, 300, true, 0L, null, 更新JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -518,8 +517,8 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = Int64.Parse(value);
-                string 選択ステータス = null;
-                string Json = this.着信記録(選択ID, 300, true, 0L, null, 選択ステータス);
+                string 更新JSON = null;
+                string Json = this.着信記録(選択ID, 300, true, 0L, null, 更新JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -529,7 +528,7 @@ namespace SmartConnectService
             }
         }
         /// <summary>
-        /// Lists incoming-call records with the count, order, default ID and send-state filter all
+        /// Lists incoming-call records with the count, order, customer ID and caller-number filter all
         /// taken from the path.
         /// </summary>
         public  Stream  GET_ReceivedCall_Record_any_value(string top,string descending,string k_id,string from)
@@ -557,22 +556,22 @@ namespace SmartConnectService
                 }
                 // k_id must parse as Int64, so a missing or non-numeric value fails the whole
                 // request.
-                Int64 デフォルトID = Int64.Parse(k_id);
-                string[] 送信状態 = null;
-                // "null" in any letter case means no send-state filter. Any other value is split
+                Int64 顧客ID = Int64.Parse(k_id);
+                string[] 相手TEL一覧 = null;
+                // "null" in any letter case means no caller-number filter. Any other value is split
                 // on '&', e.g. "a&b" gives {"a", "b"}, and text without '&' gives a one-element
                 // array.
                 switch(from.ToUpper())
                 {
                     case "NULL":
-                        送信状態 = null;
+                        相手TEL一覧 = null;
                         break;
                     default:
-                        送信状態 = from.Split('&');
+                        相手TEL一覧 = from.Split('&');
                         break;
                 }
-                string 選択ステータス = null;
-                string Json = this.着信記録(選択ID, 抽出個数, 降順, デフォルトID, 送信状態, 選択ステータス);
+                string 更新JSON = null;
+                string Json = this.着信記録(選択ID, 抽出個数, 降順, 顧客ID, 相手TEL一覧, 更新JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -627,9 +626,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = -1;
-                string 呼出状態 = null;
-                string 呼出タイミング = null;
-                string Json = this.着信時URL呼出(選択ID, 呼出状態, 呼出タイミング);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.着信時URL呼出(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -643,9 +642,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = Int64.Parse(value);
-                string 呼出状態 = null;
-                string 呼出タイミング = null;
-                string Json = this.着信時URL呼出(選択ID, 呼出状態, 呼出タイミング);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.着信時URL呼出(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -669,14 +668,14 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = -1L;
-                string 呼出タイミング = null;
+                string 削除JSON = null;
 
                 req.ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.着信時URL呼出(選択ID, データJSON, 呼出タイミング);
+                string Json = this.着信時URL呼出(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -704,13 +703,13 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = Int64.Parse(value);
-                string 呼出タイミング = null;
+                string 削除JSON = null;
                 req.ID = 選択ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.着信時URL呼出(選択ID, データJSON, 呼出タイミング);
+                string Json = this.着信時URL呼出(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -759,9 +758,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = -1;
-                string 呼出状態 = null;
-                string 呼出タイミング = null;
-                string Json = this.着信時コマンド呼出(選択ID, 呼出状態, 呼出タイミング);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.着信時コマンド呼出(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -775,9 +774,9 @@ namespace SmartConnectService
             try
             {
                 Int64 選択ID = Int64.Parse(value);
-                string 呼出状態 = null;
-                string 呼出タイミング = null;
-                string Json = this.着信時コマンド呼出(選択ID, 呼出状態, 呼出タイミング);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.着信時コマンド呼出(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -801,14 +800,14 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = -1L;
-                string 呼出タイミング = null;
+                string 削除JSON = null;
 
                 req.ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.着信時コマンド呼出(選択ID, データJSON, 呼出タイミング);
+                string Json = this.着信時コマンド呼出(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -836,13 +835,13 @@ namespace SmartConnectService
                     return res;
                 }
                 Int64 選択ID = Int64.Parse(value);
-                string 呼出タイミング = null;
+                string 削除JSON = null;
                 req.ID = 選択ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.着信時コマンド呼出(選択ID, データJSON, 呼出タイミング);
+                string Json = this.着信時コマンド呼出(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -885,17 +884,17 @@ namespace SmartConnectService
             }
         }
         /// <summary>
-        /// Lists LINE notification access tokens; -1 fills the first argument and no customer or
-        /// phone filter is given.
+        /// Lists LINE notification access tokens; -1 fills the first argument and no data or delete
+        /// rows are given.
         /// </summary>
         public  Stream  GET_Notification_LINE_AccessToken()
         {
             try
             {
-                Int64 選択回線No = -1;
-                string 選択顧客ID = null;
-                string 電話番号 = null;
-                string Json = this.通知先LINEアクセストークン(選択回線No, 選択顧客ID, 電話番号);
+                Int64 選択ID = -1;
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.通知先LINEアクセストークン(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -910,10 +909,10 @@ namespace SmartConnectService
             {
                 // The path value is parsed into the variable named for a line number and passed as
                 // the first argument of the helper.
-                Int64 選択回線No = Int64.Parse(value);
-                string 選択顧客ID = null;
-                string 電話番号 = null;
-                string Json = this.通知先LINEアクセストークン(選択回線No, 選択顧客ID, 電話番号);
+                Int64 選択ID = Int64.Parse(value);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.通知先LINEアクセストークン(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -937,15 +936,15 @@ namespace SmartConnectService
                     res.msg = "リクエストされたJSONデータが正しくありません。";
                     return res;
                 }
-                Int64 選択回線No = -1L;
-                string 電話番号 = null;
+                Int64 選択ID = -1L;
+                string 削除JSON = null;
 
                 req.ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.通知先LINEアクセストークン(選択回線No, データJSON, 電話番号);
+                string Json = this.通知先LINEアクセストークン(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -969,16 +968,16 @@ namespace SmartConnectService
                     res.msg = "リクエストされたJSONデータが正しくありません。";
                     return res;
                 }
-                Int64 選択回線No = Int64.Parse(value);
-                string 電話番号 = null;
+                Int64 選択ID = Int64.Parse(value);
+                string 削除JSON = null;
                 // The same path value serves as the helper's selection argument and as req.ID, so
                 // both always match.
-                req.ID = 選択回線No;
+                req.ID = 選択ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.通知先LINEアクセストークン(選択回線No, データJSON, 電話番号);
+                string Json = this.通知先LINEアクセストークン(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -998,16 +997,16 @@ namespace SmartConnectService
         {
             try
             {
-                Int64 選択回線No = Int64.Parse(value);
+                Int64 選択ID = Int64.Parse(value);
                 string データJSON = "[]";
                 string 削除JSON = null;
 
                 Request_Notification_LINE_AccessToken req = new Request_Notification_LINE_AccessToken();
-                req.ID = 選択回線No;
+                req.ID = 選択ID;
                 削除JSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 削除JSON = "[" + 削除JSON + "]";
 
-                string Json = this.通知先LINEアクセストークン(選択回線No, データJSON, 削除JSON);
+                string Json = this.通知先LINEアクセストークン(選択ID, データJSON, 削除JSON);
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
             catch(Exception ex)
@@ -1020,17 +1019,17 @@ namespace SmartConnectService
             }
         }
         /// <summary>
-        /// Lists notification e-mail addresses; -1 fills the first argument and no customer or
-        /// phone filter is given.
+        /// Lists notification e-mail addresses; -1 fills the first argument and no data or delete
+        /// rows are given.
         /// </summary>
         public  Stream  GET_Notification_Email_Address()
         {
             try
             {
-                Int64 選択回線No = -1;
-                string 選択顧客ID = null;
-                string 電話番号 = null;
-                string Json = this.通知先メールアドレス(選択回線No, 選択顧客ID, 電話番号);
+                Int64 選択ID = -1;
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.通知先メールアドレス(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -1043,10 +1042,10 @@ namespace SmartConnectService
         {
             try
             {
-                Int64 選択回線No = Int64.Parse(value);
-                string 選択顧客ID = null;
-                string 電話番号 = null;
-                string Json = this.通知先メールアドレス(選択回線No, 選択顧客ID, 電話番号);
+                Int64 選択ID = Int64.Parse(value);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.通知先メールアドレス(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)
@@ -1071,15 +1070,15 @@ namespace SmartConnectService
                     res.msg = "リクエストされたJSONデータが正しくありません。";
                     return res;
                 }
-                Int64 選択回線No = -1L;
-                string 電話番号 = null;
+                Int64 選択ID = -1L;
+                string 削除JSON = null;
 
                 req.ID = 0;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.通知先メールアドレス(選択回線No, データJSON, 電話番号);
+                string Json = this.通知先メールアドレス(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -1107,14 +1106,14 @@ namespace SmartConnectService
                     res.msg = "リクエストされたJSONデータが正しくありません。";
                     return res;
                 }
-                Int64 選択回線No = Int64.Parse(value);
-                string 電話番号 = null;
-                req.ID = 選択回線No;
+                Int64 選択ID = Int64.Parse(value);
+                string 削除JSON = null;
+                req.ID = 選択ID;
                 string データJSON;
                 データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 データJSON = "[" + データJSON + "]";
 
-                string Json = this.通知先メールアドレス(選択回線No, データJSON, 電話番号);
+                string Json = this.通知先メールアドレス(選択ID, データJSON, 削除JSON);
                 
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
@@ -1135,16 +1134,16 @@ namespace SmartConnectService
         {
             try
             {
-                Int64 選択回線No = Int64.Parse(value);
+                Int64 選択ID = Int64.Parse(value);
                 string データJSON = "[]";
                 string 削除JSON = null;
 
                 Request_Notification_Email_Address req = new Request_Notification_Email_Address();
-                req.ID = 選択回線No;
+                req.ID = 選択ID;
                 削除JSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 削除JSON = "[" + 削除JSON + "]";
 
-                string Json = this.通知先メールアドレス(選択回線No, データJSON, 削除JSON);
+                string Json = this.通知先メールアドレス(選択ID, データJSON, 削除JSON);
                 return Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(Json);
             }
             catch(Exception ex)
@@ -1157,17 +1156,17 @@ namespace SmartConnectService
             }
         }
         /// <summary>
-        /// Lists phone-number search sites by passing -1 as the selected ID, with no number or URL
-        /// filter.
+        /// Lists phone-number search sites by passing -1 as the selected ID, with no data or delete
+        /// rows.
         /// </summary>
         public  Stream  GET_PhoneNumber_SearchSite()
         {
             try
             {
                 Int64 選択ID = -1;
-                string 電話番号 = null;
-                string URL = null;
-                string Json = this.電話番号検索サイト(選択ID, 電話番号, URL);
+                string データJSON = null;
+                string 削除JSON = null;
+                string Json = this.電話番号検索サイト(選択ID, データJSON, 削除JSON);
                 return new MemoryStream(Encoding.UTF8.GetBytes(Json));
             }
             catch(Exception ex)

@@ -34,10 +34,10 @@ namespace SmartConnectService
                 // OverflowException for values outside the long range. Both land in the catch
                 // below and come back as a "False" result, not as an HTTP fault.
                 long ID = long.Parse(value);
-                string req = null, サイト名 = null;
+                string データJSON = null, 削除JSON = null;
                 // GET hands back the worker's JSON as raw UTF-8 bytes in a Stream, so the text
                 // reaches the client unchanged and is not re-serialized the way a Response is.
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(電話番号検索サイト(ID, req, サイト名)));
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(電話番号検索サイト(ID, データJSON, 削除JSON)));
             }
             catch (Exception ex)
             {
@@ -73,17 +73,17 @@ namespace SmartConnectService
                 // never comes from long.Parse of a real key here, so the worker must tell a list
                 // or an insert from a single row by whether rows are passed.
                 long ID = -1;
-                string _req = null, サイト名 = null;
+                string データJSON = null, 削除JSON = null;
 
                 // A new row is always sent with ID 0, whatever the client put in the body, so the
                 // caller cannot choose the key of the row it adds.
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
                 // The worker takes a JSON array of rows. One object becomes a one-element list,
                 // for example {"ID":0,…} becomes [{"ID":0,…}].
-                _req = "[" + _req + "]";
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = 電話番号検索サイト(ID, _req, サイト名);
+                var resJson = 電話番号検索サイト(ID, データJSON, 削除JSON);
                 // The worker's JSON text is mapped onto Response. Members it lacks stay null, and
                 // extra members are dropped, so the client only ever sees result and msg.
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
@@ -116,15 +116,15 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null, サイト名 = null;
+                string データJSON = null, 削除JSON = null;
 
                 // The ID in the URL overwrites the one in the body, so a PUT always changes the
                 // row named in the path. A body with ID 7 sent to /…/3 updates row 3.
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = 電話番号検索サイト(ID, _req, サイト名);
+                var resJson = 電話番号検索サイト(ID, データJSON, 削除JSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -147,22 +147,22 @@ namespace SmartConnectService
                 long ID = long.Parse(value);
                 // "[]" is an empty array rather than null, so the worker gets a list it can parse
                 // that holds no rows to write.
-                string req = "[]", サイト名 = null;
+                string データJSON = "[]", 削除JSON = null;
 
                 var dt = new Request_PhoneNumber_SearchSite();
                 dt.ID = ID;
                 // Only ID is set here. Newtonsoft writes every other property at its default, and
                 // null members are kept as "null" unless settings say otherwise, so the worker
                 // must find the row by ID alone.
-                サイト名 = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+                削除JSON = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
                 // The key row goes in brackets like the row list, so the worker parses both
                 // arguments as arrays.
-                サイト名 = "[" + サイト名 + "]";
+                削除JSON = "[" + 削除JSON + "]";
 
                 // Deleting passes "[]" as the row list and the key row as the third argument, so
                 // the worker sees no rows to add or change and one row to remove. Swapping the two
                 // strings would turn the delete into an update.
-                var resJson = 電話番号検索サイト(ID, req, サイト名);
+                var resJson = 電話番号検索サイト(ID, データJSON, 削除JSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -186,8 +186,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_メール用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_メール用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -206,8 +206,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_メール用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_メール用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -233,13 +233,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_メール用(ID, _req);
+                var resJson = メッセージ定義_メール用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -268,13 +268,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_メール用(ID, _req);
+                var resJson = メッセージ定義_メール用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -298,8 +298,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_LINE用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_LINE用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -314,8 +314,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_LINE用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_LINE用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -341,13 +341,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_LINE用(ID, _req);
+                var resJson = メッセージ定義_LINE用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -376,13 +376,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_LINE用(ID, _req);
+                var resJson = メッセージ定義_LINE用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -406,8 +406,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_トースト用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_トースト用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -422,8 +422,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_トースト用(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メッセージ定義_トースト用(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -448,13 +448,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_トースト用(ID, _req);
+                var resJson = メッセージ定義_トースト用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -483,13 +483,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メッセージ定義_トースト用(ID, _req);
+                var resJson = メッセージ定義_トースト用(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -513,8 +513,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メールアカウント(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メールアカウント(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -529,8 +529,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メールアカウント(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(メールアカウント(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -557,13 +557,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メールアカウント(ID, _req);
+                var resJson = メールアカウント(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -592,13 +592,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = メールアカウント(ID, _req);
+                var resJson = メールアカウント(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -762,8 +762,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(データバックアップ(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(データバックアップ(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -778,8 +778,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(データバックアップ(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(データバックアップ(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -805,13 +805,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = データバックアップ(ID, _req);
+                var resJson = データバックアップ(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -840,13 +840,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = データバックアップ(ID, _req);
+                var resJson = データバックアップ(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -870,8 +870,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null, サイト名 = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(ユーザー管理(ID, req, サイト名)));
+                string データJSON = null, 削除JSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(ユーザー管理(ID, データJSON, 削除JSON)));
             }
             catch (Exception ex)
             {
@@ -886,8 +886,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null, サイト名 = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(ユーザー管理(ID, req, サイト名)));
+                string データJSON = null, 削除JSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(ユーザー管理(ID, データJSON, 削除JSON)));
             }
             catch (Exception ex)
             {
@@ -913,13 +913,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null, サイト名 = null;
+                string データJSON = null, 削除JSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = ユーザー管理(ID, _req, サイト名);
+                var resJson = ユーザー管理(ID, データJSON, 削除JSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -948,13 +948,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null, サイト名 = null;
+                string データJSON = null, 削除JSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = ユーザー管理(ID, _req, サイト名);
+                var resJson = ユーザー管理(ID, データJSON, 削除JSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -975,16 +975,16 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = "[]", サイト名 = null;
+                string データJSON = "[]", 削除JSON = null;
 
                 var dt = new Request_UserManagement();
                 dt.ID = ID;
                 // This is the same delete shape as for the search sites: the key row goes to the
                 // third argument, with an empty row list.
-                サイト名 = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
-                サイト名 = "[" + サイト名 + "]";
+                削除JSON = Newtonsoft.Json.JsonConvert.SerializeObject(dt);
+                削除JSON = "[" + 削除JSON + "]";
 
-                var resJson = ユーザー管理(ID, req, サイト名);
+                var resJson = ユーザー管理(ID, データJSON, 削除JSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -1008,8 +1008,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(CSVデータ出力(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(CSVデータ出力(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -1024,8 +1024,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(CSVデータ出力(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(CSVデータ出力(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -1051,13 +1051,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = CSVデータ出力(ID, _req);
+                var resJson = CSVデータ出力(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -1086,13 +1086,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = CSVデータ出力(ID, _req);
+                var resJson = CSVデータ出力(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -1116,8 +1116,8 @@ namespace SmartConnectService
             try
             {
                 long ID = -1;
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(EXCELデータ出力(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(EXCELデータ出力(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -1132,8 +1132,8 @@ namespace SmartConnectService
             try
             {
                 long ID = long.Parse(value);
-                string req = null;
-                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(EXCELデータ出力(ID, req)));
+                string データJSON = null;
+                return new System.IO.MemoryStream(Encoding.UTF8.GetBytes(EXCELデータ出力(ID, データJSON)));
             }
             catch (Exception ex)
             {
@@ -1158,13 +1158,13 @@ namespace SmartConnectService
                 }
 
                 long ID = -1;
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = 0;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = EXCELデータ出力(ID, _req);
+                var resJson = EXCELデータ出力(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }
@@ -1193,13 +1193,13 @@ namespace SmartConnectService
                 }
 
                 long ID = long.Parse(value);
-                string _req = null;
+                string データJSON = null;
 
                 req.ID = ID;
-                _req = Newtonsoft.Json.JsonConvert.SerializeObject(req);
-                _req = "[" + _req + "]";
+                データJSON = Newtonsoft.Json.JsonConvert.SerializeObject(req);
+                データJSON = "[" + データJSON + "]";
 
-                var resJson = EXCELデータ出力(ID, _req);
+                var resJson = EXCELデータ出力(ID, データJSON);
                 var res = Newtonsoft.Json.JsonConvert.DeserializeObject<Response>(resJson);
                 return res;
             }

@@ -43,8 +43,8 @@ namespace SmartConnectService
 
                                 foreach (var obj in resultObject)
                                 {
-                                    var entity2 = context.着信記録.AsNoTracking().Where(x => x.ID == obj.ID).FirstOrDefault();
-                                    if (entity2 == null)
+                                    var entity = context.着信記録.AsNoTracking().Where(x => x.ID == obj.ID).FirstOrDefault();
+                                    if (entity == null)
                                     {
                                         //Nothing Todo ...
                                     }
@@ -1074,10 +1074,10 @@ namespace SmartConnectService
                     }
                 }
             }
-            catch (Exception e0)
+            catch (Exception ex)
             {
-                logger.Error(e0.Message);
-                data = "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(e0.Message) + "}";
+                logger.Error(ex.Message);
+                data = "{\"result\":\"False\",\"msg\":" + Newtonsoft.Json.JsonConvert.ToString(ex.Message) + "}";
                 return data;
             }
 
