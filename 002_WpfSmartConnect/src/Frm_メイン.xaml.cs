@@ -32,7 +32,7 @@ namespace WpfSmartConnect
         private static readonly ILog logger = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         // CTI_サービス（SCS）のインストール有無
-        private bool agm_smart_connect = false;
+        private bool sms_installed = false;
         private string sms_guid = "";
         private string sms_version = "";
 
@@ -140,7 +140,7 @@ namespace WpfSmartConnect
                     return;
                 }
 
-                if (agm_smart_connect == false)
+                if (sms_installed == false)
                 {
                     if ((string.IsNullOrEmpty(settings.SCSサービスインストール) == true)
                         ||(settings.SCSサービスインストール != "しない"))
@@ -569,7 +569,7 @@ namespace WpfSmartConnect
                                     {
                                         case "光CTIスマートコネクトサービス":
                                             {
-                                                agm_smart_connect = true;
+                                                sms_installed = true;
                                                 sms_guid = keyName;
                                                 sms_version = rkApp.GetValue("DisplayVersion").ToString();
                                             }
@@ -604,7 +604,7 @@ namespace WpfSmartConnect
                                     {
                                         case "光CTIスマートコネクトサービス":
                                             {
-                                                agm_smart_connect = true;
+                                                sms_installed = true;
                                                 sms_guid = keyName;
                                                 sms_version = rkApp.GetValue("DisplayVersion").ToString();
                                             }
@@ -645,7 +645,7 @@ namespace WpfSmartConnect
                                     {
                                         case "光CTIスマートコネクトサービス":
                                             {
-                                                agm_smart_connect = true;
+                                                sms_installed = true;
                                                 sms_guid = keyName;
                                                 sms_version = rkApp.GetValue("DisplayVersion").ToString();
                                             }

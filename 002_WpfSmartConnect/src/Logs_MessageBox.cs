@@ -56,11 +56,10 @@ namespace WpfSmartConnect
             ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
             // ログの出力（メッセージ、呼出元のメソッド名、名前空間を取得）
-            const Int32 intValue = 1;
             // Frame 1 is the method that called Show, not Show itself; from a list class
             // constructor the log reads Method Name is .ctor() and Class Name is
             // WpfSmartConnect.顧客アドレス帳一覧, for example.
-            StackFrame frame = new StackFrame(intValue);
+            StackFrame frame = new StackFrame(1);
             string calledMethodName = frame.GetMethod().Name;
             string callerClassName = frame.GetMethod().ReflectedType.FullName; // 名前空間を取得
 
