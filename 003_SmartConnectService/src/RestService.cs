@@ -50,17 +50,10 @@ namespace SmartConnectService
                                     }
                                     else
                                     {
-                                        try
-                                        {
-                                            context.着信記録.Attach(obj);
-                                            context.Entry(obj).State = System.Data.Entity.EntityState.Modified;
+                                        context.着信記録.Attach(obj);
+                                        context.Entry(obj).State = System.Data.Entity.EntityState.Modified;
 
-                                            context.SaveChanges();
-                                        }
-                                        catch
-                                        {
-                                            throw;
-                                        }
+                                        context.SaveChanges();
                                     }
 
 
